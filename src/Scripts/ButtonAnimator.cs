@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Animator))]
+public class ButtonAnimator : MonoBehaviour
+{
+
+    public void AnimateClick()
+    {
+        GetComponent<Animator>().CrossFade("ButtonClick", 0f);
+    }
+}
