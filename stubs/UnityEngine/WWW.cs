@@ -1,0 +1,131 @@
+// Stand-in for Unity's WWW and WWWForm: real HTTP through HttpClient, which takes its proxy from http_proxy.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        internal List<KeyValuePair<string, string>> Fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value)
+        {
+            Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
+        }
+
+        public void AddField(string fieldName, int i)
+        {
+            AddField(fieldName, i.ToString());
+        }
+
+        public byte[] data
+        {
+            get { return Encoding.UTF8.GetBytes(new FormUrlEncodedContent(Fields).ReadAsStringAsync().Result); }
+        }
+
+        public Dictionary<string, string> headers
+        {
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+        }
+    }
+
+    public class WWW : IDisposable
+    {
+        static readonly HttpClient _Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly List<WWW> _Pending = new List<WWW>();
+        readonly Task _Task;
+
+        public string url { get; private set; }
+        public string text { get; private set; } = "";
+        public byte[] bytes { get; private set; } = new byte[0];
+        public string error { get; private set; }
+
+        public WWW(string url) : this(url, (WWWForm)null)
+        {
+        }
+
+        public WWW(string url, WWWForm form)
+        {
+            this.url = url;
+            HttpRequestMessage request = new HttpRequestMessage(form != null && form.Fields.Count > 0 ? HttpMethod.Post : HttpMethod.Get, url);
+            if (request.Method == HttpMethod.Post)
+            {
+                request.Content = new FormUrlEncodedContent(form.Fields);
+            }
+            _Task = Send(request);
+            lock (_Pending)
+            {
+                _Pending.Add(this);
+            }
+        }
+
+        async Task Send(HttpRequestMessage request)
+        {
+            try
+            {
+                HttpResponseMessage response = await _Client.SendAsync(request);
+                bytes = await response.Content.ReadAsByteArrayAsync();
+                text = Encoding.UTF8.GetString(bytes);
+                if (!response.IsSuccessStatusCode)
+                {
+                    error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (HttpRequestException e)
+            {
+                SocketException socket = e.InnerException as SocketException;
+                error = socket != null && socket.SocketErrorCode == SocketError.HostNotFound || e.HttpRequestError == HttpRequestError.NameResolutionError
+                    ? "Cannot resolve destination host" : "Cannot connect to destination host";
+            }
+            catch (TaskCanceledException)
+            {
+                error = "Request timeout";
+            }
+        }
+
+        public bool isDone
+        {
+            get { return _Task.IsCompleted; }
+        }
+
+        public float progress
+        {
+            get { return isDone ? 1f : 0f; }
+        }
+
+        public Texture2D texture
+        {
+            get { return new Texture2D(1, 1); }
+        }
+
+        public static string EscapeURL(string s)
+        {
+            return Uri.EscapeDataString(s);
+        }
+
+        public void Dispose()
+        {
+        }
+
+        internal static void WaitForPending()
+        {
+            WWW[] pending;
+            lock (_Pending)
+            {
+                pending = _Pending.ToArray();
+                _Pending.Clear();
+            }
+            Task.WaitAll(pending.Select(w => w._Task).ToArray(), TimeSpan.FromSeconds(15));
+        }
+
+        internal static void Get(string url)
+        {
+            new WWW(url)._Task.Wait(TimeSpan.FromSeconds(15));
+        }
+    }
+}
