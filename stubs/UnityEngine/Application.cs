@@ -90,7 +90,7 @@ namespace UnityEngine
             WWW.Get(url);
         }
 
-        public static void CaptureScreenshot(string filename)
+        public static void CaptureScreenshot(string filename, int superSize = 1)
         {
             string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
             Directory.CreateDirectory(Path.GetDirectoryName(path));

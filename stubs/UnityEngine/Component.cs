@@ -70,6 +70,11 @@ namespace UnityEngine
             return _GameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
+        public void GetComponentsInChildren<T>(System.Collections.Generic.List<T> results)
+        {
+            _GameObject.GetComponentsInChildren(results);
+        }
+
         public T GetComponentInParent<T>()
         {
             return _GameObject.GetComponentInParent<T>();

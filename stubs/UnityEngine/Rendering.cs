@@ -77,6 +77,11 @@ namespace UnityEngine
         public int sortingOrder;
         public string sortingLayerName = "Default";
 
+        public Material[] materials
+        {
+            get { return new[] { material }; }
+        }
+
         public Material sharedMaterial
         {
             get { return material; }
@@ -243,6 +248,11 @@ namespace UnityEngine
         public float length = 1f;
     }
 
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; internal set; }
+    }
+
     public struct AnimatorStateInfo
     {
         internal string Name;
@@ -312,6 +322,12 @@ namespace UnityEngine
             CurrentState = stateName;
         }
 
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            AnimationClip clip = runtimeAnimatorController == null ? null : System.Array.Find(runtimeAnimatorController.animationClips, c => c.name == CurrentState);
+            return new[] { new AnimatorClipInfo { clip = clip ?? new AnimationClip { name = CurrentState } } };
+        }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { Name = CurrentState, length = 1f, normalizedTime = 1f };
@@ -361,7 +377,7 @@ namespace UnityEngine
         }
     }
 
-    public static class AudioListener
+    public class AudioListener : Behaviour
     {
         public static float volume = 1f;
         public static bool pause;
