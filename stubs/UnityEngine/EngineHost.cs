@@ -114,6 +114,12 @@ namespace UnityEngine
             Input.NextTouches.Add(new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta, tapCount = 1, deltaTime = FrameTime });
         }
 
+        public static void Focus()
+        {
+            Engine.BroadcastAll("OnApplicationFocus", false);
+            Engine.BroadcastAll("OnApplicationFocus", true);
+        }
+
         public static void ClickGui(string label)
         {
             GUI.NextClick = label;
