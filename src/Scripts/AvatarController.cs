@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.GoogleAnalyticsHandler;
 using UnityEngine.UI;
 
 [RequireComponent(typeof(Rigidbody2D))]

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.GoogleAnalyticsHandler;
 using UnityEngine.UI;
 
 public class Checkpoints : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welsato.Spellwheel;
 
 public class AchievementHandler : MonoBehaviour 
 {

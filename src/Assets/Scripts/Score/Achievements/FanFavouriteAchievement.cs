@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welsato.Spellwheel;
 using UnityEngine.SocialPlatforms;
 
 public class FanFavouriteAchievement : AchievementHandler

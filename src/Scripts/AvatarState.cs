@@ -1,0 +1,7 @@
+public enum AvatarState
+{
+    WAITING,
+    JUMPED,
+    PARACHUTE,
+    LANDED
+}

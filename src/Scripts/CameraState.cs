@@ -1,0 +1,8 @@
+public enum CameraState
+{
+    LOAD,
+    TRACK,
+    JUMP,
+    FOLLOW,
+    STAY
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WindowActivationButton : MonoBehaviour
+{
+    public GameObject ActivatedWindow;
+}
