@@ -577,6 +577,11 @@ namespace UnityEngine
                 Refresh(go);
             }
             Broadcast("OnLevelWasLoaded", scene.Index, false);
+            foreach (Object obj in _PendingDestroy.ToList())
+            {
+                DestroyNow(obj);
+            }
+            _PendingDestroy.Clear();
         }
 
         internal static void RequestScene(string name)
