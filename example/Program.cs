@@ -204,7 +204,7 @@ public static class Program
         {
             text.AppendLine("  gui " + drawn);
         }
-        text.Append("coins " + CoinOwner.Coins);
+        text.Append("coins " + (UnityEngine.Object.FindObjectOfType<CoinOwner>() != null ? CoinOwner.Coins.ToString() : "-"));
         ScoreTracker score = UnityEngine.Object.FindObjectOfType<ScoreTracker>();
         if (score != null)
         {
