@@ -85,6 +85,9 @@ public static class Program
                 return Type(words[1], rest.Substring(words[1].Length).Trim());
             case "scroll":
                 return Scroll(words[1], F(words[2]));
+            case "browse":
+                Application.OpenURL(rest);
+                return "";
             case "focus":
                 EngineHost.Focus();
                 EngineHost.Step();

@@ -19,14 +19,14 @@ public static partial class Scenes
     {
         return new[]
         {
-            Animal("fox", 210, "fox_animal_id", 0, "", 1, 0),
-            Animal("marko", 211, "marco_animal_id", 0, "10Games", 0, 0, true),
-            Animal("owl", 212, "owl_animal_id", 0, "FacebookLike", 1, 0),
-            Animal("panda", 213, "panda_animal_id", 0, "GooglePlusOne", 1, 1),
-            Animal("bird", 214, "bird_animal_id", 0, "TwitterFollow", 1, 0),
-            Animal("cat", 215, "cat_animal_id", 2000, "", 1, 1),
-            Animal("bunny", 216, "bunny_animal_id", 2000, "", 1, 0),
-            Animal("pig", 217, "pig_animal_id", 2000, "", 1, 2)
+            Animal("fox", 210, "fox_animal_id", 0, "", 2f, 0),
+            Animal("marko", 211, "marco_animal_id", 0, "10Games", 2.2f, 0, true),
+            Animal("owl", 212, "owl_animal_id", 0, "FacebookLike", 1.8f, 0),
+            Animal("panda", 213, "panda_animal_id", 0, "GooglePlusOne", 2.4f, 1),
+            Animal("bird", 214, "bird_animal_id", 0, "TwitterFollow", 1.8f, 0),
+            Animal("cat", 215, "cat_animal_id", 2000, "", 2f, 1),
+            Animal("bunny", 216, "bunny_animal_id", 2000, "", 1.9f, 0),
+            Animal("pig", 217, "pig_animal_id", 2000, "", 2.4f, 2)
         };
     }
 
@@ -42,8 +42,8 @@ public static partial class Scenes
             SpecialCondition = condition,
             GravityScale = gravityScale,
             WeightInKg = 5f,
-            ControlForce = 20f,
-            SlingshotForce = 3f,
+            ControlForce = 40f,
+            SlingshotForce = 100f,
             Shield = shield,
             Unobtainable = unobtainable
         };

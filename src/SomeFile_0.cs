@@ -479,7 +479,6 @@ public class ShopHolderGUI : ScrollSelector
         Debug.LogError("onMarketPurchase shop");
             if (pvi is VirtualCurrencyPack)
             {
-                CoinOwner.Coins += (pvi as VirtualCurrencyPack).CurrencyAmount;
             }
             else
             {

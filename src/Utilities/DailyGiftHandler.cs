@@ -33,12 +33,8 @@ public class DailyGiftHandler : MonoBehaviour {
         _CollectText.text = "COLLECT " + ScoreTracker.FormatScoreString(_BonusGold) + " GOLD!";
 	}
 
-    void OnDestroy() {
-        CoinOwner.Coins -= _BonusGold;
-    }
-
     void CheckDailyStreak() {
-        DateTime lastDate = System.DateTime.Parse(CustomPlayerPrefs.GetString("LastDaily", string.Empty));
+        DateTime lastDate = System.DateTime.Parse(CustomPlayerPrefs.GetString("LastDaily", DateTime.MinValue.ToString()));
 
         if (Mathf.Abs((lastDate - System.DateTime.Now).Days) >= 2 || resetStreak) {
             Debug.Log("streak broken");

@@ -157,13 +157,30 @@ namespace UnityEngine
             return live;
         }
 
+        // Like Unity's delayed Start calls, a behaviour made by another's Start starts in the same frame.
+        static IEnumerable<MonoBehaviour> Unstarted()
+        {
+            List<MonoBehaviour> pending;
+            while ((pending = LiveBehaviours().Where(mb => !mb._Started).ToList()).Count > 0)
+            {
+                foreach (MonoBehaviour mb in pending)
+                {
+                    yield return mb;
+                }
+            }
+        }
+
         static void Broadcast(string name, object arg, bool startedOnly)
         {
             foreach (MonoBehaviour mb in LiveBehaviours())
             {
                 if (mb._Live && !mb._Destroyed && (!startedOnly || mb._Started) && FindMethod(mb.GetType(), name) != null)
                 {
-                    Call(mb, name, arg);
+                    // As in Unity, OnApplicationFocus and the like may be coroutines.
+                    if (Call(mb, name, arg) is IEnumerator routine)
+                    {
+                        StartCoroutine(mb, routine);
+                    }
                 }
             }
         }
@@ -292,8 +309,9 @@ namespace UnityEngine
                 }
                 foreach (Component c in go._Components.ToList())
                 {
-                    DestroyComponent(c);
+                    DestroyComponent(c, false);
                 }
+                go._Components.ForEach(c => c._Destroyed = true);
                 go._Destroyed = true;
                 _World.Remove(go);
                 if (go._Transform._Parent != null)
@@ -312,7 +330,8 @@ namespace UnityEngine
             }
         }
 
-        static void DestroyComponent(Component c)
+        // Like Unity, a GameObject's components are all still there while each of them gets OnDestroy.
+        static void DestroyComponent(Component c, bool mark = true)
         {
             if (c is MonoBehaviour mb)
             {
@@ -328,7 +347,7 @@ namespace UnityEngine
                 StopCoroutines(mb, x => true);
                 CancelInvoke(mb, null);
             }
-            c._Destroyed = true;
+            c._Destroyed |= mark;
         }
         #endregion
 
@@ -510,7 +529,7 @@ namespace UnityEngine
                 Broadcast("FixedUpdate", null, true);
                 Physics2D.Simulate(Time.deltaTime);
             }
-            foreach (MonoBehaviour mb in LiveBehaviours())
+            foreach (MonoBehaviour mb in Unstarted())
             {
                 if (!mb._Started && mb._Live && !mb._Destroyed)
                 {
@@ -700,6 +719,34 @@ namespace UnityEngine
                     {
                         yield return f;
                     }
+                }
+            }
+        }
+
+        // A component of a scene or prefab comes from Unity's serializer: its serialized strings, arrays and lists are never null.
+        internal static void SerializedDefaults(Component c)
+        {
+            if (Mode != BuildMode.Scene && Mode != BuildMode.Prefab)
+            {
+                return;
+            }
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            {
+                if (IsEngineType(f.DeclaringType) || f.GetValue(c) != null || !Serializable(f.FieldType))
+                {
+                    continue;
+                }
+                if (f.FieldType == typeof(string))
+                {
+                    f.SetValue(c, "");
+                }
+                else if (f.FieldType.IsArray)
+                {
+                    f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                }
+                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 }
             }
         }

@@ -28,6 +28,19 @@ namespace UnityEngine.Events
                 {
                     copy._Listeners.Add(Delegate.CreateDelegate(listener.GetType(), mapped, listener.Method));
                 }
+                else if (listener.Target != null && listener.Target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
+                {
+                    // A call with arguments (a lambda): its captured objects point at the copies too.
+                    object closure = typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(listener.Target, null);
+                    foreach (System.Reflection.FieldInfo f in closure.GetType().GetFields())
+                    {
+                        if (f.GetValue(closure) is Object captured && map.TryGetValue(captured, out mapped))
+                        {
+                            f.SetValue(closure, mapped);
+                        }
+                    }
+                    copy._Listeners.Add(Delegate.CreateDelegate(listener.GetType(), closure, listener.Method));
+                }
                 else
                 {
                     copy._Listeners.Add(listener);

@@ -127,6 +127,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c._GameObject = this;
+            Engine.SerializedDefaults(c);
             _Components.Add(c);
             Engine.ComponentAdded(c);
             return c;

@@ -11,6 +11,12 @@ namespace UnityEngine
         Impulse
     }
 
+    public class PhysicsMaterial2D : Object
+    {
+        public float bounciness;
+        public float friction = 0.4f;
+    }
+
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
@@ -22,6 +28,7 @@ namespace UnityEngine
         public bool isKinematic;
         public bool fixedAngle;
         public bool simulated = true;
+        public PhysicsMaterial2D sharedMaterial;
         [NonSerialized] internal Vector2 Force;
 
         public Vector2 position
@@ -85,6 +92,7 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public Vector2 offset;
+        public PhysicsMaterial2D sharedMaterial;
 
         public Rigidbody2D attachedRigidbody
         {
@@ -202,12 +210,14 @@ namespace UnityEngine
     {
         const float Skin = 0.01f;
         public static Vector2 gravity = new Vector2(0f, -9.81f);
+        public static float velocityThreshold = 1f;
         static float _Accumulated;
         static HashSet<(Collider2D, Collider2D)> _Touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void Reset()
         {
             gravity = new Vector2(0f, -9.81f);
+            velocityThreshold = 1f;
             _Accumulated = 0f;
             _Touching.Clear();
         }
@@ -371,7 +381,7 @@ namespace UnityEngine
                     Vector2 relative = (b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector2.zero) - a.attachedRigidbody.velocity;
                     if (solid)
                     {
-                        Resolve(a.attachedRigidbody, b.attachedRigidbody, normal, depth);
+                        Resolve(a.attachedRigidbody, b.attachedRigidbody, normal, depth, Mathf.Max(Bounciness(a), Bounciness(b)));
                     }
                     if (entered)
                     {
@@ -392,7 +402,13 @@ namespace UnityEngine
             }
         }
 
-        static void Resolve(Rigidbody2D a, Rigidbody2D b, Vector2 normal, float depth)
+        static float Bounciness(Collider2D c)
+        {
+            PhysicsMaterial2D material = c.sharedMaterial ?? (c.attachedRigidbody != null ? c.attachedRigidbody.sharedMaterial : null);
+            return material != null ? material.bounciness : 0f;
+        }
+
+        static void Resolve(Rigidbody2D a, Rigidbody2D b, Vector2 normal, float depth, float bounciness)
         {
             float wa = InverseMass(a);
             float wb = InverseMass(b);
@@ -416,6 +432,7 @@ namespace UnityEngine
             float closing = Vector2.Dot(va - vb, normal);
             if (closing > 0f)
             {
+                closing *= closing > velocityThreshold ? 1f + bounciness : 1f;
                 if (a != null)
                 {
                     a.velocity -= normal * closing * wa / (wa + wb);

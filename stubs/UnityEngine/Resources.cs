@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             JsonElement json = JsonDocument.Parse(File.ReadAllText(file)).RootElement;
             string script = json.GetProperty("m_Script").GetString();
-            Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).First(t => t != null);
+            Type type = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly).Assemblies.Select(a => a.GetType(script)).First(t => t != null);
             ScriptableObject asset = ScriptableObject.CreateInstance(type);
             asset.name = Path.GetFileNameWithoutExtension(file);
             foreach (FieldInfo field in Engine.SerializedFields(type))

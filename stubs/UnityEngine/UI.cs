@@ -246,6 +246,27 @@ namespace UnityEngine.UI
         {
             velocity = Vector2.zero;
         }
+
+        // As Unity's: a content moved since the last frame (by a script too) raises onValueChanged; enabling takes the position as it is.
+        Vector2? _PrevPosition;
+
+        void OnEnable()
+        {
+            _PrevPosition = null;
+        }
+
+        void LateUpdate()
+        {
+            if (content == null)
+            {
+                return;
+            }
+            if (_PrevPosition.HasValue && content.anchoredPosition != _PrevPosition.Value)
+            {
+                onValueChanged.Invoke(normalizedPosition);
+            }
+            _PrevPosition = content.anchoredPosition;
+        }
     }
 
     public class InputField : Selectable

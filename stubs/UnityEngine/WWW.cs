@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public class WWW : IDisposable
     {
-        static readonly HttpClient _Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly HttpClient _Client = new HttpClient(new HttpClientHandler { Proxy = Proxy(), UseProxy = Proxy() != null }) { Timeout = TimeSpan.FromSeconds(10) };
         static readonly List<WWW> _Pending = new List<WWW>();
         readonly Task _Task;
 
@@ -44,6 +44,12 @@ namespace UnityEngine
         public string text { get; private set; } = "";
         public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
+
+        static System.Net.WebProxy Proxy()
+        {
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            return string.IsNullOrEmpty(proxy) ? null : new System.Net.WebProxy(proxy);
+        }
 
         public WWW(string url) : this(url, (WWWForm)null)
         {

@@ -133,7 +133,7 @@ public class ScoreTracker : MonoBehaviour {
     public int CurrentCombo {
         get { return _CurrentCombo + StarCombo; }
         set { 
-            _CurrentCombo = value;
+            _CurrentCombo = value - StarCombo;
 
             if (_CurrentCombo < 1) {
                 _CurrentCombo = 1;

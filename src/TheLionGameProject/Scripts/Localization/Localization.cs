@@ -110,6 +110,7 @@ public static class Localization
     /// <param name="Index">The key index.</param>
     public static string GetLocalization(int Index)
     {
+        InitializeLocalization();
         if (_Localizations.ContainsKey(Index))
         {
             return _Localizations[Index].Replace("\\n", "\n");

@@ -72,6 +72,7 @@ public class AnimalIAPHandler : MonoBehaviour
         if (!SoomlaStore.Initialized)
         {
             SoomlaStore.Initialize(new FallOfCutieStoreAssets());
+            AfterSoomlaInitialization();
         }
         else
         {
