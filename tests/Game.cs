@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -79,7 +80,15 @@ public static class Game
         probe.Stop();
         string dll = Path.Combine(root, "stubs", "Servers", "bin", "Debug", "net10.0", "Servers.dll");
         _Servers = Process.Start(new ProcessStartInfo("dotnet", dll + " " + port) { RedirectStandardOutput = true, UseShellExecute = false });
-        _Servers.OutputDataReceived += (s, e) => { };
+        List<string> log = new List<string>();
+        AppContext.SetData("ServerLog", log);
+        _Servers.OutputDataReceived += (s, e) =>
+        {
+            lock (log)
+            {
+                log.Add(e.Data);
+            }
+        };
         _Servers.BeginOutputReadLine();
         AppDomain.CurrentDomain.ProcessExit += (s, e) => _Servers.Kill();
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
@@ -123,6 +132,24 @@ public static class Game
     public static string Do(params string[] commands)
     {
         return string.Join("\n", commands.Select(Program.Command));
+    }
+
+    // Waits a moment for the web-service stand-in to have printed a line containing all the parts.
+    public static bool ServerSaw(params string[] parts)
+    {
+        List<string> log = (List<string>)AppContext.GetData("ServerLog");
+        for (int i = 0; i < 40; i++)
+        {
+            lock (log)
+            {
+                if (log.Any(line => line != null && parts.All(line.Contains)))
+                {
+                    return true;
+                }
+            }
+            System.Threading.Thread.Sleep(50);
+        }
+        return false;
     }
 
     public static string Show()
