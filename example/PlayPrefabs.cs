@@ -13,8 +13,7 @@ public static partial class Scenes
     {
         PlayPrefabs prefabs = new PlayPrefabs();
         prefabs.Coin = PlayCoin("Coin", "coin", PickupType.COIN, false);
-        prefabs.Star = PlayCoin("Star", "star", PickupType.STAR, false);
-        Build.Add<CoinSpawner>(prefabs.Star, "CoinPrefab", prefabs.Coin, "Beat", 3.5f, "CoinsToSpawn", 5, "CoinAnimController", new RuntimeAnimatorController { name = "CoinSpawn" });
+        prefabs.Star = PlayCoin("Star", "star", PickupType.STAR, false, prefabs.Coin);
         GameObject bonusCoin = PlayCoin("BonusCoin", "coin", PickupType.COIN, true);
         prefabs.Bell = PlayCheckpoint("Bell", true, bonusCoin);
         prefabs.Beat = PlayCheckpoint("Beat", false, bonusCoin);
@@ -54,7 +53,7 @@ public static partial class Scenes
         return thing;
     }
 
-    static GameObject PlayCoin(string name, string sprite, PickupType pickup, bool bonus)
+    static GameObject PlayCoin(string name, string sprite, PickupType pickup, bool bonus, GameObject trail = null)
     {
         return Build.Prefab(() =>
         {
@@ -66,6 +65,10 @@ public static partial class Scenes
             canvas.renderMode = RenderMode.WorldSpace;
             Image image = Build.Image(canvas.transform, name + "Image", Build.Sprite(sprite));
             Build.Add<Coin>(coin, "ScoreValue", 10, "Pickup", pickup, "EnteredAudio", new AudioClip { name = sprite }, "DoubleCoinSprite", Build.Sprite("double_" + sprite), "CoinSpriteRef", image);
+            if (trail != null)
+            {
+                Build.Add<CoinSpawner>(coin, "CoinPrefab", trail, "Beat", 3.5f, "CoinsToSpawn", 5, "CoinAnimController", new RuntimeAnimatorController { name = "CoinSpawn" });
+            }
             if (bonus)
             {
                 Build.Add<Rigidbody2D>(coin);

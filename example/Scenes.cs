@@ -43,7 +43,7 @@ public static partial class Scenes
             GravityScale = gravityScale,
             WeightInKg = 5f,
             ControlForce = 40f,
-            SlingshotForce = 100f,
+            SlingshotForce = 150f,
             Shield = shield,
             Unobtainable = unobtainable
         };

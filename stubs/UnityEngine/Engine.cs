@@ -605,14 +605,7 @@ namespace UnityEngine
 
         internal static void RequestScene(string name)
         {
-            if (InFrame)
-            {
-                PendingScene = name;
-            }
-            else
-            {
-                LoadScene(name);
-            }
+            PendingScene = name;
         }
 
         internal static string SceneName(int index)

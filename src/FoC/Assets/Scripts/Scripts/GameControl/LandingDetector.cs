@@ -92,7 +92,7 @@ public class LandingDetector : MonoBehaviour {
 		try{
 			GoogleAnalyticsHandler.GoogleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Play").SetEventAction("Landing").SetEventLabel("CoinsCollected: " + (CoinOwner.Coins - JumpCoins) + " Quality: " + (coll.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude < 21 ) ) );
 		} catch {
-			Debug.LogWarning("Missing Google Analytics - Event log failed: Landing " + "CoinsCollected: " + (CoinOwner.Coins - JumpCoins) + " Quality: " + (coll.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude < 21 ) );
+			Debug.LogWarning("Missing Google Analytics - Event log failed: Landing " + "CoinsCollected: " + (CoinOwner.Coins - JumpCoins) + " Quality: " + (coll != null && coll.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude < 21 ) );
 		}
 
 		// Save game played
