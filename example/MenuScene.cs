@@ -208,10 +208,12 @@ public static partial class Scenes
         {
             GameObject tab = tabs[i] = MenuAt(Build.Button(canvas.transform, names[i], null, labels[i]), 135f + 270f * i, 100f).gameObject;
             Build.Add<WindowActivationButton>(tab, "ActivatedWindow", windows[i]);
+            Build.Add<Animator>(tab);
             Build.Add<WindowButtonShuffler>(windows[i], "ActiveSprites", new[] { Build.Sprite(labels[i].ToLower() + "_tab"), Build.Sprite(labels[i].ToLower() + "_tab_active") });
             tab.GetComponent<Button>().onClick.AddListener(() => handler.OnWindowSelectedButtonPressed(tab));
         }
         RectTransform indicator = (RectTransform)MenuAt(Build.Image(canvas.transform, "TabIndicator", Build.Sprite("indicator")), 135f, 100f).transform;
+        Build.Add<Animator>(indicator.gameObject);
         Build.Add<MenuWindowHandler>(canvas.gameObject, "Buttons", tabs, "ButtonsToHideWhenActive", new List<GameObject>(), "SelectedIndicator", indicator,
             "_LeftButtonRef", tabs[0], "_CenterButtonRef", tabs[1], "_RightButtonRef", tabs[2]);
         Build.Image(canvas.transform, "CoinIcon", Build.Sprite("coin"));

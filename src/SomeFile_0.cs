@@ -689,7 +689,7 @@ public class NotificationHandler : MonoBehaviour
     private List<GameObject> IdleNotifications;
     private static int Counter;
     [SerializeField]
-    private static RatingStatuses _RatingStatus;
+    private static RatingStatuses _RatingStatus = (RatingStatuses)(-1);
     private static int Idles = 0;
 
     public bool LockNotifications { get; set; }
@@ -704,7 +704,7 @@ public class NotificationHandler : MonoBehaviour
                 _RatingStatus = RatingStatuses.TOO_SOON;
                 return RatingStatuses.TOO_SOON;
             }
-            if (!CustomPlayerPrefs.HasKey("RatingStatus"))
+            if (_RatingStatus < 0)
             {
                 CustomPlayerPrefs.SetEntry("RatingStatus", PlayerPrefs.GetString("RatingStatus"));
                 _RatingStatus = (RatingStatuses)System.Enum.Parse(typeof(RatingStatuses), PlayerPrefs.GetString("RatingStatus"));

@@ -99,12 +99,12 @@ public class AnimalSelectorGUI : MonoBehaviour
 			if (this._SelectedAnimalIndex != value)
 			{
 				this._SelectedAnimalIndex = Mathf.Clamp(value, 0, this._AnimalsRepresented.Count);
+				CustomPlayerPrefs.SetEntry("AnimalSelection", this._SelectedAnimalIndex);
+				this.LastAvailableAnimalIndex = this._SelectedAnimalIndex;
 				if (this.OnAnimalSelectionChanged != null)
 				{
 					this.OnAnimalSelectionChanged(this);
 				}
-				CustomPlayerPrefs.SetEntry("AnimalSelection", this._SelectedAnimalIndex);
-				this.LastAvailableAnimalIndex = this._SelectedAnimalIndex;
 			}
 		}
 	}

@@ -220,14 +220,30 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         Vector2 _NormalizedPosition;
 
+        // As Unity's: from where the content's rect lies against the scroll rect's own (the view); 0 or 1 on an axis where the content is not larger.
         public Vector2 normalizedPosition
         {
-            get { return _NormalizedPosition; }
+            get
+            {
+                if (content == null)
+                {
+                    return _NormalizedPosition;
+                }
+                Rect view = ((RectTransform)transform).rect;
+                Rect moved = content.rect;
+                Vector3 offset = content.position - transform.position;
+                return new Vector2(Normalized(view.xMin, view.width, moved.xMin + offset.x, moved.width), Normalized(view.yMin, view.height, moved.yMin + offset.y, moved.height));
+            }
             set
             {
                 _NormalizedPosition = value;
                 onValueChanged.Invoke(value);
             }
+        }
+
+        static float Normalized(float viewMin, float viewSize, float contentMin, float contentSize)
+        {
+            return contentSize <= viewSize ? (viewMin > contentMin ? 1f : 0f) : (viewMin - contentMin) / (contentSize - viewSize);
         }
 
         public float horizontalNormalizedPosition

@@ -227,6 +227,7 @@ public class SettingsUI : MonoBehaviour {
                         PlayableAnimalList.Animal animal = list.GetAnimalByName(s);
                         if (animal.SpecialCondition == result[0]) {
                             AnimalOwner.UnlockAnimal(s);
+                            Soomla.Store.StoreInventory.GiveItem(animal.SoomlaID, 1);
                         }
                     }
                 }

@@ -31,7 +31,7 @@ public class SelectedAnimalName : MonoBehaviour
 
 
 		string name = animalSlectorGUIRef.SelectedAnimal.Name;
-		bool cheatingJalralio = name == "jalralio";
+		bool cheatingJalralio = name == "marko";
 		bool enoughGamesAlready = CustomPlayerPrefs.GetInt("GamesPlayed", 0) >= 10;
 		bool isOwned = AnimalOwner.IsAnimalOwned(name) || (cheatingJalralio && enoughGamesAlready);
 		_NameTextRef.color = !isOwned && !_AnimalSelectorRef.HideOwnedAndSpecial ? new Color(0.7f, 0.7f, 0.7f, 0.7f) : Color.white;
