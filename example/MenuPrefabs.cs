@@ -88,7 +88,7 @@ public static partial class Scenes
         ScrollRect scroll = Build.Add<ScrollRect>(board, "horizontal", false, "vertical", false);
         RectTransform rows = (RectTransform)Build.Object("LeaderboardRows", board.transform, true).transform;
         scroll.content = rows;
-        MenuHidden(Build.Text(board.transform, "NoScoresText", "No scores yet.").gameObject);
+        Build.Text(board.transform, "NoScoresText", "No scores yet.");
         Button prev = Build.Button(canvas.transform, "PrevPageButton", null, "<");
         Button next = Build.Button(canvas.transform, "NextPageButton", null, ">");
         MenuHidden(prev.gameObject);

@@ -123,6 +123,11 @@ public static class CustomPlayerPrefs
 		}
 		SaveKeys(keys);
 		PlayerPrefs.Save();
+		// The owners read their entries in Awake; they read the restored ones again.
+		foreach (GameObject owner in new HashSet<GameObject> { Object.FindObjectOfType<CoinOwner>().gameObject, Object.FindObjectOfType<AnimalOwner>().gameObject, Object.FindObjectOfType<LevelOwner>().gameObject })
+		{
+			owner.SendMessage("Awake");
+		}
 	}
 
 	private static void WriteSavedGame()

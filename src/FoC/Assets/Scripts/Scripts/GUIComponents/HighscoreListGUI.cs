@@ -109,11 +109,15 @@ public class HighscoreListGUI : MonoBehaviour {
 		groupTitle.gameObject.SetActive( _HighscoreList == null || _HighscoreList.Count == 0 );
 		// Return if highscore is not found.
 		if(groupTitle.gameObject.activeSelf)
+		{
+			_PrevPageButton.gameObject.SetActive(false);
+			_NextPageButton.gameObject.SetActive(false);
 			return;
+		}
 		
 		// Setup new rows
 		var count = 0;
-		foreach(var user in _HighscoreList)
+		foreach(var user in _HighscoreList.GetRange(0, System.Math.Min(ROW_PER_PAGE, _HighscoreList.Count)))
 		{
 			count++;
 			// Create instance
@@ -180,6 +184,7 @@ public class HighscoreListGUI : MonoBehaviour {
 	public void OnAnimalFilterChanged()
 	{
 		// Get player list based on selectedAnimal
+		_PlayerRowOffset = 0;
 		StartCoroutine(GetPlayerList(AnimalFilterGUI.LastFilter));
 	}
 
@@ -188,8 +193,8 @@ public class HighscoreListGUI : MonoBehaviour {
 	{
 		yield return new WaitForEndOfFrame();
 		// Page Button Check
-		_PrevPageButton.gameObject.SetActive( _HighscoreList.Count > ROW_PER_PAGE );
-		_NextPageButton.gameObject.SetActive( _HighscoreList.Count > ROW_PER_PAGE );
+		_PrevPageButton.gameObject.SetActive( _PlayerRowOffset > 0 || _HighscoreList.Count > ROW_PER_PAGE );
+		_NextPageButton.gameObject.SetActive( _PlayerRowOffset > 0 || _HighscoreList.Count > ROW_PER_PAGE );
 
 		// Leaderboard row check and view
 		// Return if no rows available
@@ -212,7 +217,7 @@ public class HighscoreListGUI : MonoBehaviour {
 
 		// Next/Previous page graphics set
 		_PrevPageButton.interactable = _PlayerRowOffset > 0;
-		_NextPageButton.interactable = _PlayerRowOffset + ROW_PER_PAGE < _HighscoreList.Count;
+		_NextPageButton.interactable = _HighscoreList.Count > ROW_PER_PAGE;
 
 		// Name row highlighting
 		var inp = GetComponentInChildren<InputField>();
@@ -241,7 +246,7 @@ public class HighscoreListGUI : MonoBehaviour {
 		// Set score - get post
 		WWWForm postGetScoreForm = new WWWForm();
 		postGetScoreForm.AddField("Service", "GetHighscores");
-		postGetScoreForm.AddField("PlayerPerPage", ROW_PER_PAGE);
+		postGetScoreForm.AddField("PlayerPerPage", ROW_PER_PAGE + 1);
 		postGetScoreForm.AddField("PageOffset", _PlayerRowOffset);
 		if( !string.IsNullOrEmpty( ForAnimal ) )
 			postGetScoreForm.AddField("AnimalName", ForAnimal);
@@ -387,7 +392,7 @@ public class HighscoreListGUI : MonoBehaviour {
 		_PrevPageButton.interactable = _PlayerRowOffset > 0;
 		_NextPageButton.interactable = _PlayerRowOffset + ROW_PER_PAGE < _HighscoreList.Count;
 		
-		StartCoroutine(GetPlayerList());
+		StartCoroutine(GetPlayerList(AnimalFilterGUI.LastFilter));
 	}
 
 	public void OnPrevPageButtonPressed()
@@ -397,7 +402,7 @@ public class HighscoreListGUI : MonoBehaviour {
 		_PrevPageButton.interactable = _PlayerRowOffset > 0;
 		_NextPageButton.interactable = _PlayerRowOffset + ROW_PER_PAGE < _HighscoreList.Count;
 
-		StartCoroutine(GetPlayerList());
+		StartCoroutine(GetPlayerList(AnimalFilterGUI.LastFilter));
 	}
 
 	public void OnGooglePlayButtonPressed()
