@@ -20,6 +20,7 @@ public static partial class Scenes
         Canvas score = Build.Canvas("ScoreCanvas");
         score.tag = "ScoreUI";
         ui.Score = Build.Text(score.transform, "ScoreText", "0");
+        Build.Add<ResolutionRelativeFontSize>(ui.Score.gameObject, "_Size", 5f, "_SizeType", ResolutionRelativeFontSize.FontSizeType.ScreenRatio);
         ui.Combo = Build.Text(score.transform, "ComboText", "1X");
         ui.Height = Build.Image(score.transform, "HeightIndicator", Build.Sprite("height"));
         ui.Height.type = Image.Type.Filled;
@@ -51,7 +52,7 @@ public static partial class Scenes
         postgame.tag = "PostGameCanvas";
         Build.Add<EscapeKeyHandler>(postgame.gameObject);
         ui.PostGame = Build.Add<GameControlGUI>(postgame.gameObject, "HighscoreWindowPrefab", highscores);
-        Build.Image(postgame.transform, "PostGameBackground", Build.Sprite("postgame"));
+        Build.Add<Gradient>(Build.Image(postgame.transform, "PostGameBackground", Build.Sprite("postgame")).gameObject, "topColor", (Color32)new Color(1f, 0.9f, 0.4f), "bottomColor", (Color32)new Color(1f, 0.4f, 0.2f));
         ui.PostGame.ScoreText = Build.Text(postgame.transform, "FinalScoreText");
         Build.Add<HighScoreText>(Build.Label(postgame.transform, "PostGameHighScore", 201).gameObject);
         ui.Stats = (RectTransform)Build.Object("Stats", postgame.transform, true).transform;
@@ -61,10 +62,12 @@ public static partial class Scenes
         }
         Build.Button(postgame.transform, "PlayAgainButton", ui.PostGame.RestartGame, "Play again");
         Build.Button(postgame.transform, "MenuButton", ui.PostGame.BackToMenu, "Menu");
+        Build.Add<MenuTutorial>(Build.Text(postgame.transform, "MenuHint", "Pick your next animal in the menu!").gameObject);
         Button highscoreButton = Build.Button(postgame.transform, "HighscoreButton", null, "Highscores");
         GameControlGUI gui = ui.PostGame;
         highscoreButton.onClick.AddListener(() => gui.OnHighscoreButtonPressed(highscoreButton));
-        Build.Button(postgame.transform, "ShareButton", ui.PostGame.OnFacebookPostButtonPressed, "Share");
+        Button share = Build.Button(postgame.transform, "ShareButton", ui.PostGame.OnFacebookPostButtonPressed, "Share");
+        share.onClick.AddListener(Build.Add<ButtonAnimator>(share.gameObject).AnimateClick);
         ui.PostGame.InternetConnectionText = Build.Text(postgame.transform, "InternetConnectionText", "No internet connection");
         ui.PostGame.InternetConnectionText.gameObject.SetActive(false);
         Build.Add<BannerAdHandler>(postgame.gameObject, "_BannerPrefab", Build.Prefab(() =>
@@ -74,6 +77,7 @@ public static partial class Scenes
             return banner.gameObject;
         }));
         Build.Add<IngameEscapeKeyHandler>(escape, "_PostGameCanvasRef", ui.PostGame);
+        postgame.gameObject.SetActive(false);
 
         Canvas settings = Build.Canvas("SettingsCanvas");
         settings.tag = "SettingsUI";
@@ -125,6 +129,7 @@ public static partial class Scenes
             Text suggestion = Build.Text(autoComplete.transform, "AutoCompleteText");
             autoComplete.gameObject.SetActive(false);
             Button submit = Build.Button(canvas.transform, "SubmitButton", list.OnSubmitButtonPressed, "Submit");
+            Build.Add<ButtonText>(submit.GetComponentInChildren<Text>().gameObject, "_DisabledColor", Color.grey);
             ScrollRect scroll = Build.Add<ScrollRect>("List", canvas.transform);
             scroll.content = (RectTransform)Build.Object("Rows", scroll.transform, true).transform;
             Build.Text(scroll.transform, "NoData", "No highscores yet.");

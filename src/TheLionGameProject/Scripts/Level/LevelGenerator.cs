@@ -90,7 +90,7 @@ public class LevelGenerator : MonoBehaviour
                     GameObject obj2 = Instantiate(SafePrefab, pos2, Quaternion.identity) as GameObject;
                     obj2.transform.SetParent(CoinHolder);
                     obj2.GetComponent<Coin>().CoinIndex = safeIndex++;
-                    Optimizer.subjects.Add(obj);
+                    Optimizer.subjects.Add(obj2);
                 }
             }
 
