@@ -60,6 +60,9 @@ public static partial class Scenes
         Build.Add<StartSlingshot>(avatar);
         Build.Add<Shield>(avatar);
         Build.Add<TrailRenderer>(avatar, "time", 0.6f, "startWidth", 3f);
+        GameObject glow = Build.Object("AvatarGlow");
+        Build.Add<SpriteRenderer>(glow, "sprite", Build.Sprite("glow"));
+        Build.Add<SelectiveTransformParent>(glow, "UseLateUpdate", true, "PositionParent", avatar.transform, "PositionOffset", new Vector3(0f, 0f, 1f));
         GameObject magnet = Build.Object("CoinMagnet", avatar.transform);
         Build.Add<CircleCollider2D>(magnet, "isTrigger", true);
         Build.Add<CoinMagnet>(magnet, "_MagnetRadius", 1f, "_MagnetStrength", 20f, "_MagnetAcceleration", 60f);

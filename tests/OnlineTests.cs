@@ -271,6 +271,8 @@ public class OnlineTests
         Game.Do("drag 508 1272 470 950", "wait 1");
         Assert.DoesNotContain("[PreGameCanvas]", Game.Show());
         AvatarController avatar = Game.Find<AvatarController>();
+        Vector3 glow = GameObject.Find("AvatarGlow").transform.position;
+        Assert.Equal(new[] { avatar.transform.position.x, avatar.transform.position.y, avatar.transform.position.z + 1f }, new[] { glow.x, glow.y, glow.z });
         for (int i = 0; i < 120 && !avatar.CanOpenParachute; i++)
         {
             Game.Do("wait 0.25");
