@@ -1,20 +1,11 @@
 // Stand-in for Unity's Application, Screen, SystemInfo, scenes and the host's browser.
-using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        LinuxPlayer,
-        Android,
-        IPhonePlayer
-    }
-
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -23,7 +14,6 @@ namespace UnityEngine
         static string _PersistentDataPath = Path.Combine(Path.GetTempPath(), "FallOfCutie");
 
         public static bool QuitRequested;
-        public static int targetFrameRate = 60;
         public static string version = "1.0";
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
@@ -35,36 +25,6 @@ namespace UnityEngine
                 _PersistentDataPath = value;
                 PlayerPrefs.Reload();
             }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static string productName
-        {
-            get { return "Fall of Cutie"; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return Engine.LoadedIndex; }
-        }
-
-        public static string loadedLevelName
-        {
-            get { return Engine.LoadedScene; }
         }
 
         public static void LoadLevel(string name)
@@ -103,78 +63,17 @@ namespace UnityEngine
         public static int width = 1080;
         public static int height = 1920;
         public static float dpi = 420f;
-        public static bool fullScreen = true;
-        public static int sleepTimeout;
-        public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-    }
-
-    public enum ScreenOrientation
-    {
-        Portrait,
-        LandscapeLeft,
-        AutoRotation
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "device-0001";
-
-        public static string deviceModel
-        {
-            get { return "StandIn Phone"; }
-        }
-
-        public static string deviceName
-        {
-            get { return "StandIn"; }
-        }
-
-        public static string operatingSystem
-        {
-            get { return Environment.OSVersion.ToString(); }
-        }
-
-        public static int systemMemorySize
-        {
-            get { return 4096; }
-        }
-
-        public static string graphicsDeviceName
-        {
-            get { return "None"; }
-        }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.LoadedScene, buildIndex = Engine.LoadedIndex };
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            Engine.RequestScene(sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Engine.RequestScene(Engine.SceneName(sceneBuildIndex));
-        }
     }
 }

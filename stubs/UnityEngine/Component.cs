@@ -30,16 +30,6 @@ namespace UnityEngine
             set { _GameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return _GameObject.tag == tag;
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return _GameObject.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return _GameObject.GetComponent<T>();
@@ -53,11 +43,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return _GameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return _GameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -85,19 +70,9 @@ namespace UnityEngine
             return _GameObject.GetComponentsInParent<T>();
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return _GameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             _GameObject.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            _GameObject.BroadcastMessage(methodName, value, options);
         }
     }
 
@@ -131,8 +106,6 @@ namespace UnityEngine
         [NonSerialized] internal bool _Live;
         [NonSerialized] internal bool _Started;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
@@ -147,16 +120,6 @@ namespace UnityEngine
         {
             object result = Engine.Call(this, methodName, value);
             return StartCoroutine((IEnumerator)result);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.Routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
         }
 
         public void StopCoroutine(string methodName)
@@ -179,19 +142,9 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            Engine.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Engine.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

@@ -4,14 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Routine;
         internal string MethodName;
         internal Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal object Wait;
@@ -20,7 +15,7 @@ namespace UnityEngine
         internal bool Done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float Seconds;
 
@@ -30,40 +25,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime
+    public sealed class WaitForEndOfFrame
     {
-        internal float Seconds;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            Seconds = time;
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
     }
 }

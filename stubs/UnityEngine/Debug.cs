@@ -21,11 +21,6 @@ namespace UnityEngine
             Write("", message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write("", message);
-        }
-
         public static void LogWarning(object message)
         {
             Write("Warning: ", message);
@@ -41,39 +36,9 @@ namespace UnityEngine
             Write("Error: ", message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            Write("Error: ", message);
-        }
-
         public static void LogException(Exception exception)
         {
             Write("Exception: ", exception);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("", string.Format(format, args));
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
-        }
-
-        public static void Break()
-        {
         }
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
     internal static class Engine
     {
         internal static BuildMode Mode = BuildMode.None;
-        internal static bool InFrame;
         static List<GameObject> _World = new List<GameObject>();
         static List<Coroutine> _Coroutines = new List<Coroutine>();
         static List<InvokeEntry> _Invokes = new List<InvokeEntry>();
@@ -36,25 +35,6 @@ namespace UnityEngine
         internal static Dictionary<string, (int Index, Action Build)> Scenes = new Dictionary<string, (int, Action)>();
         internal static string PendingScene;
         internal static string LoadedScene = "";
-        internal static int LoadedIndex = -1;
-
-        internal static void Reset()
-        {
-            foreach (GameObject go in _World.ToList())
-            {
-                go._Destroyed = true;
-            }
-            _World.Clear();
-            _Coroutines.Clear();
-            _Invokes.Clear();
-            _PendingDestroy.Clear();
-            _TimedDestroy.Clear();
-            Scenes.Clear();
-            PendingScene = null;
-            LoadedScene = "";
-            LoadedIndex = -1;
-            Mode = BuildMode.None;
-        }
 
         internal static IEnumerable<GameObject> WorldObjects()
         {
@@ -363,7 +343,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { Owner = owner, Routine = routine, MethodName = routine.GetType().Name.Split('>')[0].TrimStart('<') };
+            Coroutine c = new Coroutine { Owner = owner, MethodName = routine.GetType().Name.Split('>')[0].TrimStart('<') };
             c.Stack.Push(routine);
             _Coroutines.Add(c);
             Step(c);
@@ -416,10 +396,6 @@ namespace UnityEngine
                 {
                     c.ResumeTime = Time.time + wait.Seconds;
                 }
-                else if (current is WaitForSecondsRealtime waitReal)
-                {
-                    c.ResumeTime = Time.realtimeSinceStartup + waitReal.Seconds;
-                }
                 return;
             }
             c.Done = true;
@@ -440,14 +416,10 @@ namespace UnityEngine
             {
                 case WaitForSeconds w:
                     return Time.time >= c.ResumeTime;
-                case WaitForSecondsRealtime r:
-                    return Time.realtimeSinceStartup >= c.ResumeTime;
                 case Coroutine other:
                     return other.Done;
                 case WWW www:
                     return www.isDone;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting;
                 default:
                     return true;
             }
@@ -484,11 +456,6 @@ namespace UnityEngine
             _Invokes.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _Invokes.Any(e => e.Owner == (object)owner && e.Method == method);
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry e in _Invokes.ToList())
@@ -521,7 +488,6 @@ namespace UnityEngine
         #region Frame
         internal static void Frame(float deltaTime)
         {
-            InFrame = true;
             Time.Advance(deltaTime);
             Input.BeginFrame();
             if (Time.deltaTime > 0f)
@@ -563,7 +529,6 @@ namespace UnityEngine
             }
             _PendingDestroy.Clear();
             Input.EndFrame();
-            InFrame = false;
             if (PendingScene != null)
             {
                 string scene = PendingScene;
@@ -581,7 +546,6 @@ namespace UnityEngine
             }
             _PendingDestroy.Clear();
             LoadedScene = name;
-            LoadedIndex = scene.Index;
             Mode = BuildMode.Scene;
             try
             {
@@ -668,7 +632,6 @@ namespace UnityEngine
         {
             GameObject copy = source._Transform is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy._ActiveSelf = source._ActiveSelf;
             map[source] = copy;
             map[source._Transform] = copy._Transform;

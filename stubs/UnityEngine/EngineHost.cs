@@ -8,18 +8,6 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 60f;
 
-        public static void Reset()
-        {
-            Engine.Reset();
-            Time.Reset();
-            Input.Reset();
-            Social.Reset();
-            Physics2D.Reset();
-            PlayerPrefs.Reload();
-            Application.QuitRequested = false;
-            Debug.Lines.Clear();
-        }
-
         public static void RegisterScene(string name, int buildIndex, Action build)
         {
             Engine.Scenes[name] = (buildIndex, build);
@@ -28,7 +16,6 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             Engine.LoadScene(name);
-            Time.LevelLoaded();
         }
 
         public static string LoadedScene
@@ -111,7 +98,7 @@ namespace UnityEngine
 
         public static void Touch(TouchPhase phase, Vector2 position, Vector2 delta)
         {
-            Input.NextTouches.Add(new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta, tapCount = 1, deltaTime = FrameTime });
+            Input.NextTouches.Add(new Touch { phase = phase, position = position, deltaPosition = delta });
         }
 
         public static void Focus()

@@ -13,11 +13,6 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> _Listeners = new List<Delegate>();
 
-        public void RemoveAllListeners()
-        {
-            _Listeners.Clear();
-        }
-
         internal UnityEventBase CopyRemapped(Dictionary<Object, Object> map)
         {
             UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
@@ -48,11 +43,6 @@ namespace UnityEngine.Events
             }
             return copy;
         }
-
-        public int GetPersistentEventCount()
-        {
-            return _Listeners.Count;
-        }
     }
 
     [Serializable]
@@ -61,11 +51,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             _Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            _Listeners.Remove(call);
         }
 
         public void Invoke()
@@ -90,11 +75,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             _Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _Listeners.Remove(call);
         }
 
         public void Invoke(T0 arg0)

@@ -14,11 +14,6 @@ namespace UnityEngine
         [NonSerialized] internal Transform _Transform;
 
         public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, typeof(Transform))
         {
@@ -39,10 +34,6 @@ namespace UnityEngine
                     AddComponent(t);
                 }
             }
-        }
-
-        internal GameObject(bool raw)
-        {
         }
 
         public Transform transform
@@ -75,12 +66,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (_ActiveSelf == value)
@@ -99,21 +84,13 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string otherTag)
-        {
-            return tag == otherTag;
-        }
-
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null)
                 {
-                    if (needed != null && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             if (typeof(RectTransform) == type)
@@ -155,11 +132,6 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(string type)
-        {
-            return _Components.FirstOrDefault(c => c.GetType().Name == type && !c._Destroyed);
-        }
-
         public Component[] GetComponents(Type type)
         {
             return _Components.Where(c => type.IsInstanceOfType(c) && !c._Destroyed).ToArray();
@@ -178,11 +150,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false).FirstOrDefault();
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -249,30 +216,12 @@ namespace UnityEngine
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = Engine.SendMessage(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Transform child in _Transform.GetComponentsInChildren<Transform>())
-            {
-                Engine.SendMessage(child.gameObject, methodName, value);
             }
         }
 
@@ -296,11 +245,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.WorldObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.WorldObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
     }
 

@@ -15,11 +15,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -51,8 +48,6 @@ namespace UnityEngine
         static Touch[] _Touches = new Touch[0];
 
         public static Vector3 acceleration { get; set; }
-        public static Vector3 mousePosition { get; set; }
-        public static bool multiTouchEnabled { get; set; }
 
         public static Touch[] touches
         {
@@ -62,11 +57,6 @@ namespace UnityEngine
         public static int touchCount
         {
             get { return _Touches.Length; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return _Down.Count > 0; }
         }
 
         public static Touch GetTouch(int index)
@@ -89,26 +79,6 @@ namespace UnityEngine
             return _Up.Contains(key);
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return _Touches.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return _Touches.Any(t => t.phase == TouchPhase.Began);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return _Touches.Any(t => t.phase == TouchPhase.Ended);
-        }
-
-        public static float GetAxis(string axisName)
-        {
-            return axisName == "Horizontal" ? acceleration.x : 0f;
-        }
-
         internal static void BeginFrame()
         {
             _Down = new HashSet<KeyCode>(NextDown);
@@ -117,10 +87,6 @@ namespace UnityEngine
             NextUp.Clear();
             _Touches = NextTouches.ToArray();
             NextTouches.Clear();
-            if (_Touches.Length > 0)
-            {
-                mousePosition = _Touches[0].position;
-            }
         }
 
         internal static void EndFrame()
@@ -133,18 +99,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static void Reset()
-        {
-            NextDown.Clear();
-            NextUp.Clear();
-            Held.Clear();
-            NextTouches.Clear();
-            _Down.Clear();
-            _Up.Clear();
-            _Touches = new Touch[0];
-            acceleration = Vector3.zero;
-        }
     }
 
     public static class GUI
@@ -155,12 +109,6 @@ namespace UnityEngine
         static Dictionary<string, string> _Text = new Dictionary<string, string>();
         internal static List<string> Drawn = new List<string>();
         internal static List<string> LastDrawn = new List<string>();
-
-        public static Color color { get; set; }
-        public static Color backgroundColor { get; set; }
-        public static bool enabled { get; set; }
-        public static int depth { get; set; }
-        public static GUISkin skin { get; set; } = new GUISkin();
 
         internal static void BeginOnGUI()
         {
@@ -187,22 +135,7 @@ namespace UnityEngine
             return false;
         }
 
-        public static bool Button(Rect position, string text, GUIStyle style)
-        {
-            return Button(position, text);
-        }
-
         public static void Label(Rect position, string text)
-        {
-            Drawn.Add(text);
-        }
-
-        public static void Label(Rect position, string text, GUIStyle style)
-        {
-            Drawn.Add(text);
-        }
-
-        public static void Box(Rect position, string text)
         {
             Drawn.Add(text);
         }
@@ -218,52 +151,5 @@ namespace UnityEngine
             }
             return text;
         }
-
-        public static string TextField(Rect position, string text, int maxLength)
-        {
-            return TextField(position, text);
-        }
-    }
-
-    public class GUIStyle
-    {
-        public int fontSize;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyleState normal = new GUIStyleState();
-
-        public GUIStyle()
-        {
-        }
-
-        public GUIStyle(GUIStyle other)
-        {
-        }
-    }
-
-    public class GUIStyleState
-    {
-        public Color textColor;
-    }
-
-    public class GUISkin
-    {
-        public GUIStyle label = new GUIStyle();
-        public GUIStyle button = new GUIStyle();
-        public GUIStyle box = new GUIStyle();
-        public GUIStyle textField = new GUIStyle();
-    }
-
-    public enum TextAnchor
-    {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
     }
 }

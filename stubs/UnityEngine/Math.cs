@@ -95,7 +95,6 @@ namespace UnityEngine
         public static Vector3 down => new Vector3(0F, -1F, 0F);
         public static Vector3 left => new Vector3(-1F, 0F, 0F);
         public static Vector3 right => new Vector3(1F, 0F, 0F);
-        public static Vector3 forward => new Vector3(0F, 0F, 1F);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => Normalize(this);

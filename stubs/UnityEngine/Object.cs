@@ -18,8 +18,6 @@ namespace UnityEngine
             set { _Name = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         public int GetInstanceID()
         {
             return _Id;
@@ -78,11 +76,6 @@ namespace UnityEngine
             Engine.Destroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -90,21 +83,6 @@ namespace UnityEngine
             {
                 go.transform.root.gameObject._DontDestroy = true;
             }
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Instantiate(original, null, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Instantiate(original, position, rotation, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Instantiate(original, null, null, parent);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -115,16 +93,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Engine.Instantiate(original, position, rotation, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Instantiate(original, null, null, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Engine.Instantiate(original, position, rotation, parent);
         }
 
         public static Object FindObjectOfType(Type type)
@@ -167,25 +135,11 @@ namespace UnityEngine
         }
     }
 
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
-
     public class ScriptableObject : Object
     {
         public static ScriptableObject CreateInstance(Type type)
         {
             return (ScriptableObject)Activator.CreateInstance(type, true);
-        }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
         }
     }
 }

@@ -5,26 +5,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse
-    }
-
     public class PhysicsMaterial2D : Object
     {
         public float bounciness;
-        public float friction = 0.4f;
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool isKinematic;
         public bool fixedAngle;
         public bool simulated = true;
@@ -37,54 +28,14 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
-        public float rotation
-        {
-            get { return transform.eulerAngles.z; }
-            set { transform.eulerAngles = new Vector3(0f, 0f, value); }
-        }
-
         public void AddForce(Vector2 force)
         {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Impulse)
-            {
-                velocity += force / mass;
-            }
-            else
-            {
-                Force += force;
-            }
-        }
-
-        public void AddTorque(float torque)
-        {
-        }
-
-        public void MovePosition(Vector2 target)
-        {
-            position = target;
+            Force += force;
         }
 
         public Vector2 GetPoint(Vector2 point)
         {
             return point - position;
-        }
-
-        public Vector2 GetRelativePoint(Vector2 relativePoint)
-        {
-            return position + relativePoint;
-        }
-
-        public void Sleep()
-        {
-        }
-
-        public void WakeUp()
-        {
         }
     }
 
@@ -148,13 +99,11 @@ namespace UnityEngine
     public struct ContactPoint2D
     {
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
 
@@ -162,48 +111,22 @@ namespace UnityEngine
         {
             get { return collider.gameObject; }
         }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
-
-        public Rigidbody2D rigidbody
-        {
-            get { return collider == null ? null : collider.attachedRigidbody; }
-        }
-
-        public static implicit operator bool(RaycastHit2D hit)
-        {
-            return hit.collider != null;
-        }
     }
 
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
-        public bool enableCollision;
     }
 
     public class DistanceJoint2D : Joint2D
     {
         public float distance = 1f;
         public bool maxDistanceOnly;
-        public bool autoConfigureDistance;
-        public Vector2 anchor;
-        public Vector2 connectedAnchor;
     }
 
     public static class Physics2D
@@ -213,14 +136,6 @@ namespace UnityEngine
         public static float velocityThreshold = 1f;
         static float _Accumulated;
         static HashSet<(Collider2D, Collider2D)> _Touching = new HashSet<(Collider2D, Collider2D)>();
-
-        internal static void Reset()
-        {
-            gravity = new Vector2(0f, -9.81f);
-            velocityThreshold = 1f;
-            _Accumulated = 0f;
-            _Touching.Clear();
-        }
 
         internal static void Simulate(float deltaTime)
         {
@@ -386,7 +301,7 @@ namespace UnityEngine
                     if (entered)
                     {
                         Vector2 point = a.Center + normal * Mathf.Min(a.HalfSize.x, a.HalfSize.y);
-                        messages.Add(() => Enter(a, b, solid, relative, point, normal));
+                        messages.Add(() => Enter(a, b, solid, relative, point));
                     }
                 }
             }
@@ -454,7 +369,7 @@ namespace UnityEngine
             }
         }
 
-        static void Enter(Collider2D a, Collider2D b, bool solid, Vector2 relative, Vector2 point, Vector2 normal)
+        static void Enter(Collider2D a, Collider2D b, bool solid, Vector2 relative, Vector2 point)
         {
             if (!Active(a) || !Active(b))
             {
@@ -472,14 +387,14 @@ namespace UnityEngine
                 }
                 return;
             }
-            ContactPoint2D[] contacts = { new ContactPoint2D { point = point, normal = normal } };
+            ContactPoint2D[] contacts = { new ContactPoint2D { point = point } };
             foreach (GameObject g in Receivers(a).ToList())
             {
-                Engine.SendMessage(g, "OnCollisionEnter2D", new Collision2D { collider = b, rigidbody = b.attachedRigidbody, relativeVelocity = relative, contacts = contacts });
+                Engine.SendMessage(g, "OnCollisionEnter2D", new Collision2D { collider = b, relativeVelocity = relative, contacts = contacts });
             }
             foreach (GameObject g in Receivers(b).ToList())
             {
-                Engine.SendMessage(g, "OnCollisionEnter2D", new Collision2D { collider = a, rigidbody = a.attachedRigidbody, relativeVelocity = -relative, contacts = contacts });
+                Engine.SendMessage(g, "OnCollisionEnter2D", new Collision2D { collider = a, relativeVelocity = -relative, contacts = contacts });
             }
         }
 
@@ -514,7 +429,7 @@ namespace UnityEngine
                 Collider2D hit = colliders.FirstOrDefault(c => Contains(c, point));
                 if (hit != null)
                 {
-                    return new RaycastHit2D { collider = hit, point = point, distance = travelled };
+                    return new RaycastHit2D { collider = hit };
                 }
             }
             return new RaycastHit2D();

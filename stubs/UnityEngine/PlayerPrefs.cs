@@ -69,22 +69,12 @@ namespace UnityEngine
             return Get(key, defaultValue);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Get(key, defaultValue);
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Get(key, defaultValue);
         }
 
         public static void SetInt(string key, int value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
         {
             Set(key, value);
         }

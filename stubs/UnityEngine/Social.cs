@@ -28,22 +28,6 @@ namespace UnityEngine
             Debug.Log("Social score " + board + " " + score);
             callback?.Invoke(_LocalUser.authenticated);
         }
-
-        public static void ShowAchievementsUI()
-        {
-            Debug.Log("Social achievements UI");
-        }
-
-        public static void ShowLeaderboardUI()
-        {
-            Debug.Log("Social leaderboard UI");
-        }
-
-        internal static void Reset()
-        {
-            _LocalUser = new LocalUser();
-            Reported.Clear();
-        }
     }
 }
 
@@ -52,16 +36,6 @@ namespace UnityEngine.SocialPlatforms
     public class LocalUser
     {
         public bool authenticated { get; private set; }
-
-        public string userName
-        {
-            get { return authenticated ? "Player" : ""; }
-        }
-
-        public string id
-        {
-            get { return authenticated ? "local-player" : "0"; }
-        }
 
         public void Authenticate(Action<bool> callback)
         {

@@ -32,30 +32,9 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return _Parent == null ? localScale : Vector3.Scale(_Parent.lossyScale, localScale); }
-        }
-
-        public Vector3 up
-        {
-            get { return Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return Vector3.right; }
-        }
-
-        public Vector3 forward
-        {
-            get { return Vector3.forward; }
         }
 
         public Transform parent
@@ -118,28 +97,6 @@ namespace UnityEngine
             return current;
         }
 
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t._Parent)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return _Parent == null ? 0 : _Parent._Children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (_Parent != null)
@@ -149,35 +106,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in _Children.ToList())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
         public void Translate(Vector3 translation)
-        {
-            position += translation;
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            position += new Vector3(x, y, z);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
         {
             position += translation;
         }
@@ -187,50 +116,16 @@ namespace UnityEngine
             eulerAngles += eulers;
         }
 
-        public void Rotate(float x, float y, float z)
-        {
-            eulerAngles += new Vector3(x, y, z);
-        }
-
-        public void LookAt(Transform target)
-        {
-        }
-
-        public Vector3 TransformPoint(Vector3 point)
-        {
-            return position + point;
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            return point - position;
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return direction;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return _Children.ToList().GetEnumerator();
         }
     }
 
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 offsetMin;
-        public Vector2 offsetMax;
 
         public enum Axis
         {
@@ -242,12 +137,6 @@ namespace UnityEngine
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return localPosition; }
-            set { localPosition = value; }
         }
 
         public Rect rect
@@ -265,29 +154,6 @@ namespace UnityEngine
             {
                 sizeDelta = new Vector2(sizeDelta.x, size);
             }
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, size);
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            Vector3 p = position;
-            corners[0] = p + new Vector3(r.xMin, r.yMin);
-            corners[1] = p + new Vector3(r.xMin, r.yMax);
-            corners[2] = p + new Vector3(r.xMax, r.yMax);
-            corners[3] = p + new Vector3(r.xMax, r.yMin);
-        }
-
-        public enum Edge
-        {
-            Left,
-            Right,
-            Top,
-            Bottom
         }
 
         internal void ReplaceTransform(Transform old)

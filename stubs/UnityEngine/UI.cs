@@ -8,21 +8,7 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
         public Color32 color;
-        public Vector2 uv0;
-    }
-
-    public class Font : Object
-    {
-    }
-
-    public enum FontStyle
-    {
-        Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
     }
 }
 
@@ -39,75 +25,33 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
-        public bool raycastTarget = true;
-        public List<UIVertex> Vertices = new List<UIVertex>();
 
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
         }
 
-        public Canvas canvas
-        {
-            get { return GetComponentInParent<Canvas>(); }
-        }
-
-        public void SetVerticesDirty()
-        {
-        }
-
-        public void SetAllDirty()
-        {
-        }
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            color = new Color(color.r, color.g, color.b, alpha);
-        }
-
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            color = targetColor;
-        }
-
         public List<UIVertex> Draw()
         {
             Rect r = rectTransform != null ? rectTransform.rect : new Rect(-50, -50, 100, 100);
-            Vertices = new List<UIVertex>();
+            List<UIVertex> vertices = new List<UIVertex>();
             foreach (Vector2 corner in new[] { new Vector2(r.xMin, r.yMin), new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMax), new Vector2(r.xMax, r.yMin) })
             {
-                Vertices.Add(new UIVertex { position = corner, color = color });
+                vertices.Add(new UIVertex { position = corner, color = color });
             }
             foreach (BaseVertexEffect effect in GetComponents<BaseVertexEffect>())
             {
-                effect.ModifyVertices(Vertices);
+                effect.ModifyVertices(vertices);
             }
-            return Vertices;
+            return vertices;
         }
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
-        public Font font;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool resizeTextForBestFit;
-        public int resizeTextMaxSize = 40;
-        public int resizeTextMinSize = 10;
-        public bool supportRichText = true;
         public float lineSpacing = 1f;
-
-        public float preferredWidth
-        {
-            get { return text.Length * fontSize * 0.5f; }
-        }
 
         public float preferredHeight
         {
@@ -115,45 +59,28 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public enum Type
         {
             Simple,
-            Sliced,
-            Tiled,
             Filled
         }
 
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
-
-        public void SetNativeSize()
-        {
-        }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     [Serializable]
     public struct ColorBlock
     {
         public Color normalColor;
-        public Color highlightedColor;
-        public Color pressedColor;
         public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
 
         public static ColorBlock defaultColorBlock
         {
-            get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.grey, disabledColor = Color.grey, colorMultiplier = 1f, fadeDuration = 0.1f }; }
+            get { return new ColorBlock { normalColor = Color.white, disabledColor = Color.grey }; }
         }
     }
 
@@ -193,17 +120,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
-    {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
-        public bool isOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
-    }
-
     public class ScrollRect : UIBehaviour
     {
         [Serializable]
@@ -214,8 +130,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public bool horizontal = true;
         public bool vertical = true;
-        public bool inertia = true;
-        public float decelerationRate = 0.135f;
         public Vector2 velocity;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         Vector2 _NormalizedPosition;
@@ -246,21 +160,10 @@ namespace UnityEngine.UI
             return contentSize <= viewSize ? (viewMin > contentMin ? 1f : 0f) : (viewMin - contentMin) / (contentSize - viewSize);
         }
 
-        public float horizontalNormalizedPosition
-        {
-            get { return _NormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, _NormalizedPosition.y); }
-        }
-
         public float verticalNormalizedPosition
         {
             get { return _NormalizedPosition.y; }
             set { normalizedPosition = new Vector2(_NormalizedPosition.x, value); }
-        }
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
         }
 
         // As Unity's: a content moved since the last frame (by a script too) raises onValueChanged; enabling takes the position as it is.
@@ -300,14 +203,8 @@ namespace UnityEngine.UI
         string _Text = "";
         public int characterLimit;
         public Text textComponent;
-        public Graphic placeholder;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
-
-        public OnChangeEvent onValueChange
-        {
-            get { return onValueChanged; }
-        }
 
         public string text
         {
@@ -327,11 +224,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(limited);
             }
         }
-
-        public bool isFocused
-        {
-            get { return false; }
-        }
     }
 
     public abstract class BaseVertexEffect : UIBehaviour
@@ -341,9 +233,7 @@ namespace UnityEngine.UI
 
     public class Shadow : BaseVertexEffect
     {
-        public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
         public Vector2 effectDistance = new Vector2(1f, -1f);
-        public bool useGraphicAlpha = true;
 
         public override void ModifyVertices(List<UIVertex> verts)
         {

@@ -22,27 +22,15 @@ namespace UnityEngine
         {
             AddField(fieldName, i.ToString());
         }
-
-        public byte[] data
-        {
-            get { return Encoding.UTF8.GetBytes(new FormUrlEncodedContent(Fields).ReadAsStringAsync().Result); }
-        }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient _Client = new HttpClient(new HttpClientHandler { Proxy = Proxy(), UseProxy = Proxy() != null }) { Timeout = TimeSpan.FromSeconds(10) };
         static readonly List<WWW> _Pending = new List<WWW>();
         readonly Task _Task;
 
-        public string url { get; private set; }
         public string text { get; private set; } = "";
-        public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
 
         static System.Net.WebProxy Proxy()
@@ -57,7 +45,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             HttpRequestMessage request = new HttpRequestMessage(form != null && form.Fields.Count > 0 ? HttpMethod.Post : HttpMethod.Get, url);
             if (request.Method == HttpMethod.Post)
             {
@@ -75,7 +62,7 @@ namespace UnityEngine
             try
             {
                 HttpResponseMessage response = await _Client.SendAsync(request);
-                bytes = await response.Content.ReadAsByteArrayAsync();
+                byte[] bytes = await response.Content.ReadAsByteArrayAsync();
                 text = Encoding.UTF8.GetString(bytes);
                 if (!response.IsSuccessStatusCode)
                 {
@@ -97,25 +84,6 @@ namespace UnityEngine
         public bool isDone
         {
             get { return _Task.IsCompleted; }
-        }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public Texture2D texture
-        {
-            get { return new Texture2D(1, 1); }
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s);
-        }
-
-        public void Dispose()
-        {
         }
 
         internal static void WaitForPending()

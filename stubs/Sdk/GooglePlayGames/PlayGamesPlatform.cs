@@ -7,11 +7,7 @@ namespace GooglePlayGames
 {
     public enum SavedGameRequestStatus
     {
-        Success,
-        TimeoutError,
-        InternalError,
-        AuthenticationError,
-        BadInputError
+        Success
     }
 
     public class SavedGameMetadata
