@@ -15,8 +15,8 @@ public static partial class Scenes
         Build.Add<CloudSaveHandler>(Build.Object("CloudSave"));
         Build.Add<FoCGooglePlayHandler>(Build.Object("GooglePlay"));
         GameObject achievements = Build.Object("Achievements");
-        Build.Add<CatchEmAllAchievement>(achievements, "DisplayName", "Catch 'em all", "AchievementID", "catch_em_all");
-        Build.Add<LikeMyBirthdayAchievement>(achievements, "DisplayName", "Like my birthday", "AchievementID", "like_my_birthday");
+        Build.Add<CatchEmAllAchievement>(achievements, "DisplayName", "Catch 'em all", "AchievementID", "achievement_catch_em_all");
+        Build.Add<LikeMyBirthdayAchievement>(achievements, "DisplayName", "Like my birthday", "AchievementID", "achievement_like_my_birthday");
 
         Transform menu = Build.Object("Menu", null, true).transform;
         AnimalSelectorGUI selector = AnimalWindow(menu);
@@ -46,6 +46,8 @@ public static partial class Scenes
     // The animal selector: rows scroll under the centre, the selected animal's name, showcase and play/buy button, the notifications.
     static AnimalSelectorGUI AnimalWindow(Transform menu)
     {
+        // Made before the selector, so that it listens before the selector announces its selection in Start.
+        GameObject showcase = Build.Image(null, "AnimalShowcase").gameObject;
         Canvas canvas = Build.Canvas("AnimalSelector", menu);
         ScrollRect scroll = MenuAt(Build.Add<ScrollRect>(Build.Object("AnimalScroll", canvas.transform, true), "vertical", false), 540f, 960f);
         RectTransform helper = (RectTransform)MenuAt(Build.Object("AnimalScrollHelper", canvas.transform, true).transform, 540f, 960f);
@@ -59,7 +61,8 @@ public static partial class Scenes
         GameObject name = Build.Object("AnimalName", canvas.transform, true);
         Build.Label(name.transform, "AnimalNameText", 26);
         Build.Add<SelectedAnimalName>(name, "_AnimalSelectorRef", selector);
-        Build.Add<SelectedAnimalShowcase>(Build.Image(canvas.transform, "AnimalShowcase").gameObject);
+        showcase.transform.SetParent(canvas.transform, false);
+        Build.Add<SelectedAnimalShowcase>(showcase);
         Button play = Build.Button(canvas.transform, "PlayButton");
         MenuButtons buttons = Build.Add<MenuButtons>(play.gameObject);
         Image playIcon = Build.Image(play.transform, "PlayIcon");
@@ -160,6 +163,9 @@ public static partial class Scenes
         Build.Text(play.transform, "LevelPriceText");
         PlayLevelButton playLevel = Build.Add<PlayLevelButton>(play.gameObject, "PlayIcon", icon);
         play.onClick.AddListener(playLevel.OnPlayButtonPressed);
+        Button start = Build.Button(canvas.transform, "StartLevelButton", null, "");
+        PlayLevelButton startLevel = Build.Add<PlayLevelButton>(start.gameObject, "_HidePrice", true, "PlayIcon", Build.Image(start.transform, "StartLevelIcon", Build.Sprite("play")));
+        start.onClick.AddListener(startLevel.StartLevelImmediately);
         return MenuHidden(canvas.gameObject);
     }
 
@@ -171,7 +177,8 @@ public static partial class Scenes
             Build.Add<CanvasGroup>(item.gameObject);
             Image progress = Build.Image(item.transform, name + "Progress", Build.Sprite("lock"));
             progress.type = Image.Type.Filled;
-            Build.Add<LevelRepresentationGUI>(item.gameObject, "RepresentedLevel", level, "SoomlaID", soomlaId, "UnlockProgressRef", progress);
+            LevelRepresentationGUI representation = Build.Add<LevelRepresentationGUI>(item.gameObject, "RepresentedLevel", level, "SoomlaID", soomlaId, "UnlockProgressRef", progress);
+            Build.Add<Button>(item.gameObject).onClick.AddListener(representation.SetLevel);
             return item.gameObject;
         });
     }

@@ -71,7 +71,7 @@ public static partial class Scenes
             }
             if (bonus)
             {
-                Build.Add<Rigidbody2D>(coin);
+                Build.Add<Rigidbody2D>(coin, "mass", 0.1f, "drag", 5f);
                 Build.Add<BonusCoin>(coin);
                 Build.Add<LifetimeController>(coin, "Lifetime", 3f);
             }

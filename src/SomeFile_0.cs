@@ -414,6 +414,7 @@ public class PurchaseButton : MonoBehaviour
         _ShopHolderGUIRef.OnSelectionChanged += new ScrollSelector.ScrollSelectionChangedEventHandler(_ShopHolderGUIRef_OnSelectionChanged);
         _ButtonRef = _ButtonRef != null ? _ButtonRef : GetComponent<Button>();
         _TextRef = _TextRef != null ? _TextRef : GetComponentInChildren<Text>();
+        _ShopHolderGUIRef_OnSelectionChanged(_ShopHolderGUIRef);
     }
 
     void OnDestroy()

@@ -23,6 +23,7 @@ public class GateTests
         Assert.Contains("Error!", status);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(0, PlayerPrefs.GetInt("Welsato.CopyProtection.DeviceRegistered", 0));
+        Assert.True(Game.ServerSaw("copyprotection RegisterDevice -> Error!", "Code=12345678 DeviceUID=" + SystemInfo.deviceUniqueIdentifier));
     });
 
     [Fact]
@@ -69,6 +70,6 @@ public class GateTests
         string shown = Game.Show();
         Assert.Contains("PasswordError: Wrong password.", shown);
         Assert.Contains("PasswordInputText: secret", shown);
-        Assert.Equal("5ebe2294ecd0e0f08eab7690d2a6ee69", WebCallUtils.MD5Hash("secret"));
+        Assert.True(Game.ServerSaw("access PR_ACCESS -> false PasswordHash=5ebe2294ecd0e0f08eab7690d2a6ee69"));
     });
 }

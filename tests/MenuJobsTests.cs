@@ -40,6 +40,7 @@ public class MenuJobsTests
         Game.Do("scroll AnimalScroll -720", "click PlayButton", "wait 1");
         Assert.Contains("scene Play", Game.Show());
         Assert.Equal("cat", PlayerPrefs.GetString("LastAvatar"));
+        Assert.Contains("AnimalShowcase (image cat)", Game.Do("load Menu", "wait 1") + Game.Show());
     });
 
     [Fact]
@@ -74,7 +75,7 @@ public class MenuJobsTests
         shown = Game.Do("click ClosePackageButton", "wait 1") + Game.Show();
         Assert.DoesNotContain("[PackageOpen(Clone)]", shown);
         Assert.Contains("BuyPackageButton (button)", shown);
-        Assert.DoesNotContain("like_my_birthday", string.Join(",", Social.Reported));
+        Assert.DoesNotContain("achievement_like_my_birthday", string.Join(",", Social.Reported));
         shown = Game.Do("click BuyPackageButton", "click PackageBox", "wait 1") + Game.Show();
         Assert.Contains("NewAnimalFlash: New animal!", shown);
         Assert.Contains("PackageBottomText: Cat", shown);
@@ -82,7 +83,7 @@ public class MenuJobsTests
         Assert.True(AnimalOwner.IsAnimalOwned("cat"));
         Assert.Equal(1, StoreInventory.GetItemBalance("cat_animal_id"));
         Assert.Equal(50, PlayerPrefs.GetInt("OpenedPackages"));
-        Assert.Contains("progress like_my_birthday 100", Social.Reported);
+        Assert.Contains("progress achievement_like_my_birthday 100", Social.Reported);
         shown = Game.Do("click ClosePackageButton", "wait 1") + Game.Show();
         Assert.DoesNotContain("GiftPackageText", shown);
         Assert.Contains("Idle", shown);
@@ -178,8 +179,9 @@ public class MenuJobsTests
     public void ShopShowsEachProductAndTheMarketLeavesItUnpaid() => Game.Run(() =>
     {
         Game.Start(Scenes.Menu);
-        string shown = Game.Do("wait 1", "click ShopTab", "wait 1") + Game.Show();
+        string shown = Game.Do("wait 1", "click ShopTab") + Game.Show();
         Assert.Contains("ProductName: 1000 Coins", shown);
+        Assert.Contains("PurchaseButtonText: 0.99", shown);
         Assert.Contains("coin_pack_id: 1000 coins for gift packages.", shown);
         shown = Game.Do("scroll ShopScroll -270") + Game.Show();
         Assert.Contains("ProductName: Double Score", shown);
@@ -196,14 +198,16 @@ public class MenuJobsTests
     [Fact]
     public void TravelSelectsLevelsAndTicketsUnlockTheNextOne() => Game.Run(() =>
     {
-        Game.Start(Scenes.Menu);
+        string data = Game.NewDevice();
+        Game.Start(Scenes.Menu, data);
         string shown = Game.Do("wait 1", "click TravelTab", "wait 1") + Game.Show();
         Assert.Contains("LevelName: Mountains", shown);
         Assert.Contains("LevelUnlockText: This level is unlocked!", shown);
-        shown = Game.Do("scroll TravelScroll -270") + Game.Show();
+        shown = Game.Do("scroll TravelScroll -540", "scroll TravelScroll 270") + Game.Show();
         Assert.Contains("LevelName: Jungle", shown);
         Assert.Contains("LevelUnlockText: Unlock progress: 0/25", shown);
         Assert.Contains("LevelPriceText: 0.99", shown);
+        Assert.Contains("StartLevelButton (button, off)", shown);
         Assert.Equal("jungle", PlayerPrefs.GetString("SelectedLevel"));
         Assert.Equal(new Color(0.5f, 0.125f, 0.125f, 0.5f), GameObject.Find("JungleItem(Clone)").GetComponent<Image>().color);
         Game.Do("click PlayLevelButton", "wait 1");
@@ -212,12 +216,18 @@ public class MenuJobsTests
         shown = Game.Do("key T", "key T", "key T", "key Z", "wait 0.1", "scroll TravelScroll 270", "scroll TravelScroll -270") + Game.Show();
         Assert.Contains("LevelUnlockText: Unlock progress: 2/25", shown);
         Assert.Equal(2f / 25f, GameObject.Find("JungleItemProgress").GetComponent<Image>().fillAmount);
+        Assert.Equal("jungle", LevelOwner.NextLevelToUnlock);
         Game.Do(Enumerable.Repeat("key T", 23).Concat(new[] { "wait 0.1", "scroll TravelScroll 270", "scroll TravelScroll -270" }).ToArray());
         shown = Game.Show();
         Assert.Contains("LevelUnlockText: This level is unlocked!", shown);
         Assert.Equal(Color.white, GameObject.Find("JungleItem(Clone)").GetComponent<Image>().color);
-        Game.Do("click PlayLevelButton", "wait 1");
-        Assert.Contains("scene Play", Game.Show());
+        Assert.Equal("jungle", LevelOwner.LastUnlockedLevel);
+        Game.Start(Scenes.Menu, data);
+        shown = Game.Do("wait 1", "click TravelTab", "wait 1", "scroll TravelScroll 270", "click JungleItem(Clone)") + Game.Show();
+        Assert.Contains("LevelName: Mountains", shown);
+        Assert.DoesNotContain("PlayLevelButton", shown);
+        Game.Do("click StartLevelButton", "wait 1");
+        Assert.Equal("LevelGenerator_jungle", Game.Find<LevelGenerator>().name);
     });
 
     // The rules with real branches: the 10-games animal, a paid market, sorting owned first, notification order, the streak.

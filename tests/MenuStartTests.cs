@@ -11,30 +11,44 @@ using Xunit;
 public class MenuStartTests
 {
     [Fact]
-    public void FirstStartGivesTheFoxAndCoinsAndStartsTheServices() => Game.Run(() =>
+    public void FirstStartGivesTheFoxAndCoinsAndStartsTheServices()
     {
-        SystemInfo.deviceUniqueIdentifier = "first-start-" + Guid.NewGuid().ToString("N");
-        Game.Start(Scenes.Menu);
-        Game.Do("wait 1");
-        string shown = Game.Show();
-        Assert.True(SoomlaStore.Initialized);
-        Assert.Equal(1, StoreInventory.GetItemBalance("fox_animal_id"));
-        Assert.Equal(new[] { "fox" }, AnimalOwner.OwnedAnimals);
-        Assert.Contains("CoinText: 500", shown);
-        Assert.Equal("marko fox owl panda bird cat bunny pig future", string.Join(" ", Regex.Matches(shown, @"Representation_(\w+)").Select(m => m.Groups[1].Value)));
-        Assert.Contains("OwnedProgress: Owned animals: 1/7", shown);
-        Assert.Contains("GooglePlayStatus (image google_play_signed_in)", shown);
-        Assert.Contains("StartSession", GoogleAnalyticsV3.Sent);
-        Assert.Contains("Coins\tint\t500", File.ReadAllText(Path.Combine(GooglePlayGames.PlayGamesPlatform.SavedGamesFolder, "SavedGame")));
+        Game.Run(() =>
+        {
+            Game.Start(Scenes.Menu);
+            Game.Do("wait 1");
+            string shown = Game.Show();
+            Assert.True(SoomlaStore.Initialized);
+            Assert.Equal(1, StoreInventory.GetItemBalance("fox_animal_id"));
+            Assert.Equal(new[] { "fox" }, AnimalOwner.OwnedAnimals);
+            Assert.Contains("CoinText: 500", shown);
+            Assert.Equal("marko fox owl panda bird cat bunny pig future", string.Join(" ", Regex.Matches(shown, @"Representation_(\w+)").Select(m => m.Groups[1].Value)));
+            Assert.Contains("OwnedProgress: Owned animals: 1/7", shown);
+            Assert.Contains("GooglePlayStatus (image google_play_signed_in)", shown);
+            Assert.Contains("StartSession", GoogleAnalyticsV3.Sent);
+            Assert.Contains("Coins\tint\t500", File.ReadAllText(Path.Combine(GooglePlayGames.PlayGamesPlatform.SavedGamesFolder, "SavedGame")));
+            string tracker = Tracker();
+            Assert.True(Game.ServerSaw("tracking StartSession -> OK", "UserTrackerID=" + tracker + " ", "DeviceInfo=deviceUniqueIdentifier=" + SystemInfo.deviceUniqueIdentifier));
+            AppContext.SetData("MenuStartTests.Tracker", tracker);
+        });
+        // Another device, another tracker id.
+        Game.Run(() =>
+        {
+            Game.Start(Scenes.Menu);
+            Game.Do("wait 1");
+            Assert.NotEqual((string)AppContext.GetData("MenuStartTests.Tracker"), Tracker());
+        });
+    }
+
+    static string Tracker()
+    {
         Assert.True(Game.ServerSaw("tracking UpdateUser", "DeviceUID=" + SystemInfo.deviceUniqueIdentifier));
         List<string> log = (List<string>)AppContext.GetData("ServerLog");
-        string tracker;
         lock (log)
         {
-            tracker = log.Last(l => l != null && l.Contains("UpdateUser") && l.Contains("DeviceUID=" + SystemInfo.deviceUniqueIdentifier)).Split(' ')[3].Substring(3);
+            return log.Last(l => l != null && l.Contains("UpdateUser") && l.Contains("DeviceUID=" + SystemInfo.deviceUniqueIdentifier)).Split(' ')[3].Substring(3);
         }
-        Assert.True(Game.ServerSaw("tracking StartSession -> OK", "UserTrackerID=" + tracker + " "));
-    });
+    }
 
     [Fact]
     public void SecondStartKeepsTheCoinsAndGivesNothingAgain() => Game.Run(() =>
@@ -43,9 +57,11 @@ public class MenuStartTests
         Game.Start(Scenes.Menu, data);
         Game.Do("wait 1");
         CoinOwner.Coins = 120;
+        string device = SystemInfo.deviceUniqueIdentifier;
         Game.Start(Scenes.Menu, data);
         Game.Do("wait 1");
         Assert.Contains("CoinText: 120", Game.Show());
+        Assert.Equal(device, SystemInfo.deviceUniqueIdentifier);
         Assert.Equal(120, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(1, StoreInventory.GetItemBalance("fox_animal_id"));
     });
@@ -111,7 +127,6 @@ public class MenuStartTests
     public void LikingOnTheSocialPageUnlocksTheOwl() => Game.Run(() =>
     {
         string data = Game.NewDevice();
-        SystemInfo.deviceUniqueIdentifier = Path.GetFileName(data);
         Application.persistentDataPath = data;
         CustomPlayerPrefs.SetEntry("FirstStart", false);
         Game.Start(Scenes.Menu, data);
@@ -132,7 +147,6 @@ public class MenuStartTests
     [Fact]
     public void WithoutActingOnTheSocialPageNothingUnlocks() => Game.Run(() =>
     {
-        SystemInfo.deviceUniqueIdentifier = "no-social-" + Guid.NewGuid().ToString("N");
         Game.Start(Scenes.Menu);
         Game.Do("wait 1", "scroll AnimalScroll -360", "click PlayButton", "focus", "wait 1");
         Assert.Contains("OpenURL http://social.example/focweb/Social.php?DeviceUID=" + SystemInfo.deviceUniqueIdentifier, Debug.Lines);

@@ -107,6 +107,7 @@ public class RoundTests
         Assert.Contains("PerfectNotification: PERFECT!", Game.Show());
         Assert.Equal(2, score.CurrentCombo);
         Assert.True(score.CurrentScore - before > 1000);
+        int coins = CoinOwner.Coins;
         Game.Do("wait 0.95");
         Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<BonusCoin>().Length);
         FallTo(bells[1].transform.position.y - 11f);
@@ -119,6 +120,7 @@ public class RoundTests
         Assert.False(bells[2].Clickable);
         Assert.Equal(Color.grey, bells[2].GetComponent<SpriteRenderer>().color);
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 2 }, Enumerable.Range(0, 6).Select(i => AccuracyHandler.GetAccuracyCount((Accuracy)i)));
+        Assert.True(CoinOwner.Coins > coins);
     });
 
     [Fact]
@@ -370,7 +372,7 @@ public class RoundTests
         Assert.Contains("progress achievement_fan_favourite 100", Social.Reported);
         Assert.DoesNotContain("rough_landing", string.Join(",", Social.Reported));
         Game.Do("wait 1.2", "click MenuButton", "wait 1");
-        Assert.Contains(Social.Reported, r => r.StartsWith("progress catch_em_all 14.28"));
+        Assert.Contains(Social.Reported, r => r.StartsWith("progress achievement_catch_em_all 14.28"));
     });
 
     // The player's side: a new device with its preferences and the Play scene ready, pulls, frames with tilt steering towards x.

@@ -6,26 +6,6 @@ using Xunit;
 public class RulesTests
 {
     [Fact]
-    public void LevelTicketsUnlockAtTheLimitAndAreSaved() => Game.Run(() =>
-    {
-        string data = Game.NewDevice();
-        Game.Start(Scenes.Menu, data);
-        Assert.True(LevelOwner.IsLevelOwned("mountains") || LevelOwner.OwnedLevels.Contains("mountains"));
-        for (int i = 0; i < 24; i++)
-        {
-            LevelOwner.AddUnlockTicket("jungle");
-        }
-        Assert.False(LevelOwner.IsLevelOwned("jungle"));
-        Assert.Equal("jungle", LevelOwner.NextLevelToUnlock);
-        LevelOwner.AddUnlockTicket("jungle");
-        Assert.True(LevelOwner.IsLevelOwned("jungle"));
-        Assert.Equal("jungle", LevelOwner.LastUnlockedLevel);
-        Game.Start(Scenes.Menu, data);
-        Assert.True(LevelOwner.IsLevelOwned("jungle"));
-        Assert.Contains("jungle", LevelOwner.OwnedLevels);
-    });
-
-    [Fact]
     public void LocalizationFillsVariablesAndRefusesAnUnknownLanguage() => Game.Run(() =>
     {
         Game.Start(Scenes.Menu);

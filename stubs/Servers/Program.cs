@@ -78,10 +78,12 @@ public static class Program
                 answer = Get(fields, "Service") == "RegisterDevice"
                     ? "Error! The code is not valid for this game."
                     : "Error! This device is not registered.";
+                Record("copyprotection " + Get(fields, "Service") + " -> " + answer, fields);
             }
             else if (host == "access.example" && path == "/praccess/praccess.php")
             {
                 answer = "false";
+                Record("access " + Get(fields, "Service") + " -> " + answer, fields);
             }
             else
             {
@@ -102,7 +104,7 @@ public static class Program
 
     private static void Record(string service, Dictionary<string, string> fields)
     {
-        Console.WriteLine(service + " " + string.Join(" ", fields.Where(f => f.Key != "Service" && f.Key != "DeviceInfo").Select(f => f.Key + "=" + f.Value.Replace("\r", " ").Replace("\n", " "))));
+        Console.WriteLine(service + " " + string.Join(" ", fields.Where(f => f.Key != "Service").Select(f => f.Key + "=" + f.Value.Replace("\r", " ").Replace("\n", " "))));
     }
 
     private static string Tracking(Dictionary<string, string> fields)

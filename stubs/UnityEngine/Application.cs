@@ -41,6 +41,7 @@ namespace UnityEngine
         {
             Debug.Log("Application.Quit");
             Engine.BroadcastAll("OnApplicationQuit", null);
+            WWW.WaitForPending(3);
             QuitRequested = true;
         }
 
@@ -67,7 +68,20 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier = "device-0001";
+        // Made once for each data folder and kept there, as a device keeps its id.
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                string path = Path.Combine(Application.persistentDataPath, "device-id");
+                if (!File.Exists(path))
+                {
+                    Directory.CreateDirectory(Application.persistentDataPath);
+                    File.WriteAllText(path, System.Guid.NewGuid().ToString("N"));
+                }
+                return File.ReadAllText(path);
+            }
+        }
     }
 }
 

@@ -86,7 +86,7 @@ namespace UnityEngine
             get { return _Task.IsCompleted; }
         }
 
-        internal static void WaitForPending()
+        internal static void WaitForPending(int seconds = 15)
         {
             WWW[] pending;
             lock (_Pending)
@@ -94,7 +94,7 @@ namespace UnityEngine
                 pending = _Pending.ToArray();
                 _Pending.Clear();
             }
-            Task.WaitAll(pending.Select(w => w._Task).ToArray(), TimeSpan.FromSeconds(15));
+            Task.WaitAll(pending.Select(w => w._Task).ToArray(), TimeSpan.FromSeconds(seconds));
         }
 
         internal static void Get(string url)

@@ -77,6 +77,7 @@ public class PlayLevelButton : MonoBehaviour {
 				// get soomla 
 				if (!_HidePrice)
 				{
+					GetComponent<Button>().interactable = true;
 					_PriceTextRef.gameObject.SetActive(true);
 					VirtualGood animal = (StoreInfo.GetItemByItemId(_LevelSelectorRef.SelectedLevelRepresentation.SoomlaID) as VirtualGood);
 					if (animal.PurchaseType is PurchaseWithMarket)
