@@ -70,7 +70,7 @@ public static partial class Scenes
         return canvas.gameObject;
     }
 
-    // The online highscore list: name input with autocomplete, submit, rows, pages, animal filter.
+    // The online highscore list of both scenes: name input with autocomplete, submit, rows, pages, animal filter.
     static GameObject HighscoreWindow()
     {
         Canvas canvas = Build.Canvas("HighscoreWindow");
@@ -83,7 +83,8 @@ public static partial class Scenes
         Button autoComplete = Build.Button(canvas.transform, "AutoCompleteButton");
         Text suggestion = Build.Text(autoComplete.transform, "AutoCompleteText");
         MenuHidden(autoComplete.gameObject);
-        Button submit = Build.Button(canvas.transform, "SubmitScoreButton", null, "Submit");
+        Button submit = Build.Button(canvas.transform, "SubmitButton", null, "Submit");
+        Build.Add<ButtonText>(submit.GetComponentInChildren<Text>().gameObject, "_DisabledColor", Color.grey);
         GameObject board = Build.Object("Leaderboard", canvas.transform, true);
         ScrollRect scroll = Build.Add<ScrollRect>(board, "horizontal", false, "vertical", false);
         RectTransform rows = (RectTransform)Build.Object("LeaderboardRows", board.transform, true).transform;

@@ -28,7 +28,6 @@ public static partial class Scenes
         ExitPrompt();
         DailyGift();
         PurchaseWindow();
-        GiftBox();
     }
 
     static T MenuAt<T>(T component, float x, float y) where T : Component
@@ -43,20 +42,26 @@ public static partial class Scenes
         return go;
     }
 
+    // The items of a scrolling window follow a helper under the centre; the selection sound plays on each new selection.
+    static ScrollRect ScrollWindow(Canvas canvas, string name)
+    {
+        ScrollRect scroll = MenuAt(Build.Add<ScrollRect>(Build.Object(name + "Scroll", canvas.transform, true), "vertical", false), 540f, 960f);
+        scroll.content = (RectTransform)MenuAt(Build.Object(name + "ScrollHelper", canvas.transform, true).transform, 540f, 960f);
+        Build.Add<SelectionSound>(canvas.gameObject);
+        return scroll;
+    }
+
     // The animal selector: rows scroll under the centre, the selected animal's name, showcase and play/buy button, the notifications.
     static AnimalSelectorGUI AnimalWindow(Transform menu)
     {
         // Made before the selector, so that it listens before the selector announces its selection in Start.
         GameObject showcase = Build.Image(null, "AnimalShowcase").gameObject;
         Canvas canvas = Build.Canvas("AnimalSelector", menu);
-        ScrollRect scroll = MenuAt(Build.Add<ScrollRect>(Build.Object("AnimalScroll", canvas.transform, true), "vertical", false), 540f, 960f);
-        RectTransform helper = (RectTransform)MenuAt(Build.Object("AnimalScrollHelper", canvas.transform, true).transform, 540f, 960f);
-        scroll.content = helper;
+        ScrollRect scroll = ScrollWindow(canvas, "Animal");
         Text progress = Build.Label(canvas.transform, "OwnedProgress", 200);
         AnimalSelectorGUI selector = Build.Add<AnimalSelectorGUI>(canvas.gameObject, "_AnimalRepresentationPrefab", Build.Prefab(AnimalRow),
-            "_FutureRepresentations", new[] { Build.Prefab(FutureAnimal) }, "_ScrollRectHelper", helper, "_AnimalHolder", scroll.transform, "_OwnedProgress", progress,
+            "_FutureRepresentations", new[] { Build.Prefab(FutureAnimal) }, "_ScrollRectHelper", scroll.content, "_AnimalHolder", scroll.transform, "_OwnedProgress", progress,
             "_AnimalsRepresented", new List<PlayableAnimalList.Animal>());
-        Build.Add<SelectionSound>(canvas.gameObject);
         scroll.onValueChanged.AddListener(selector.OnScrollRectMoved);
         GameObject name = Build.Object("AnimalName", canvas.transform, true);
         Build.Label(name.transform, "AnimalNameText", 26);
@@ -111,12 +116,9 @@ public static partial class Scenes
     static ShopHolderGUI ShopWindow(Transform menu)
     {
         Canvas canvas = Build.Canvas("Shop", menu);
-        ScrollRect scroll = MenuAt(Build.Add<ScrollRect>(Build.Object("ShopScroll", canvas.transform, true), "vertical", false), 540f, 960f);
-        RectTransform helper = (RectTransform)MenuAt(Build.Object("ShopScrollHelper", canvas.transform, true).transform, 540f, 960f);
-        scroll.content = helper;
-        ShopHolderGUI shop = Build.Add<ShopHolderGUI>(canvas.gameObject, "_ProductHolder", scroll.transform, "_ScrollRectHelper", helper,
+        ScrollRect scroll = ScrollWindow(canvas, "Shop");
+        ShopHolderGUI shop = Build.Add<ShopHolderGUI>(canvas.gameObject, "_ProductHolder", scroll.transform, "_ScrollRectHelper", scroll.content,
             "ItemPrefabs", new[] { ShopItem("CoinPackItem", "coin_pack_id", 240), ShopItem("DoubleScoreItem", "double_score_id", 241), ShopItem("DoubleGoldItem", "double_gold_id", 242) });
-        Build.Add<SelectionSound>(canvas.gameObject);
         scroll.onValueChanged.AddListener(shop.OnScrollRectMoved);
         Build.Add<ProductNameHolder>(Build.Label(canvas.transform, "ProductName", 240).gameObject);
         GameObject info = Build.Object("ProductInfo", canvas.transform, true);
@@ -146,12 +148,9 @@ public static partial class Scenes
     static GameObject TravelWindow(Transform menu)
     {
         Canvas canvas = Build.Canvas("Travel", menu);
-        ScrollRect scroll = MenuAt(Build.Add<ScrollRect>(Build.Object("TravelScroll", canvas.transform, true), "vertical", false), 540f, 960f);
-        RectTransform helper = (RectTransform)MenuAt(Build.Object("TravelScrollHelper", canvas.transform, true).transform, 540f, 960f);
-        scroll.content = helper;
-        TravelSelectorHolder holder = Build.Add<TravelSelectorHolder>(canvas.gameObject, "_ProductHolder", scroll.transform, "_ScrollRectHelper", helper,
+        ScrollRect scroll = ScrollWindow(canvas, "Travel");
+        TravelSelectorHolder holder = Build.Add<TravelSelectorHolder>(canvas.gameObject, "_ProductHolder", scroll.transform, "_ScrollRectHelper", scroll.content,
             "ItemPrefabs", new[] { LevelItem("MountainsItem", "mountains", ""), LevelItem("JungleItem", "jungle", "jungle_level_id"), LevelItem("SoonItem", "soon", "") });
-        Build.Add<SelectionSound>(canvas.gameObject);
         scroll.onValueChanged.AddListener(holder.OnScrollRectMoved);
         GameObject namePanel = Build.Object("LevelNamePanel", canvas.transform, true);
         Build.Add<LevelNameHolder>(Build.Label(namePanel.transform, "LevelName", 230).gameObject);
@@ -210,19 +209,16 @@ public static partial class Scenes
         string[] names = { "AnimalsTab", "ShopTab", "TravelTab", "BonusButton" };
         string[] labels = { "Animals", "Shop", "Travel", "Bonus" };
         GameObject[] windows = { selector.gameObject, shop.gameObject, travel, bonus };
-        GameObject[] tabs = new GameObject[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
-            GameObject tab = tabs[i] = MenuAt(Build.Button(canvas.transform, names[i], null, labels[i]), 135f + 270f * i, 100f).gameObject;
+            GameObject tab = MenuAt(Build.Button(canvas.transform, names[i], null, labels[i]), 135f + 270f * i, 100f).gameObject;
             Build.Add<WindowActivationButton>(tab, "ActivatedWindow", windows[i]);
             Build.Add<Animator>(tab);
-            Build.Add<WindowButtonShuffler>(windows[i], "ActiveSprites", new[] { Build.Sprite(labels[i].ToLower() + "_tab"), Build.Sprite(labels[i].ToLower() + "_tab_active") });
             tab.GetComponent<Button>().onClick.AddListener(() => handler.OnWindowSelectedButtonPressed(tab));
         }
         RectTransform indicator = (RectTransform)MenuAt(Build.Image(canvas.transform, "TabIndicator", Build.Sprite("indicator")), 135f, 100f).transform;
         Build.Add<Animator>(indicator.gameObject);
-        Build.Add<MenuWindowHandler>(canvas.gameObject, "Buttons", tabs, "ButtonsToHideWhenActive", new List<GameObject>(), "SelectedIndicator", indicator,
-            "_LeftButtonRef", tabs[0], "_CenterButtonRef", tabs[1], "_RightButtonRef", tabs[2]);
+        Build.Add<MenuWindowHandler>(canvas.gameObject, "ButtonsToHideWhenActive", new List<GameObject>(), "SelectedIndicator", indicator);
         Build.Image(canvas.transform, "CoinIcon", Build.Sprite("coin"));
         Text coins = Build.Text(canvas.transform, "CoinText", "0");
         Build.Add<CoinTextRepresentation>(coins.gameObject, "_DisplayMode", CoinTextRepresentation.DisplayMode.ROLLING);
@@ -293,22 +289,5 @@ public static partial class Scenes
         Image icon = Build.Image(canvas.transform, "PurchasedItemIcon");
         Build.Add<PurchaseCanvas>(canvas.gameObject, "_ItemIcon", icon, "_ItemText", Build.Text(canvas.transform, "PurchasedItemText"), "_ItemAnimator", Build.Add<Animator>(icon.gameObject));
         Build.Button(canvas.transform, "ClosePurchaseButton", () => canvas.enabled = false, "Close");
-    }
-
-    // A gift box for a store item; hidden, nothing in the scripts opens it.
-    static void GiftBox()
-    {
-        Canvas canvas = Build.Canvas("GiftBox");
-        Build.Add<AudioSource>(canvas.gameObject);
-        Build.Add<AudioHandler>(canvas.gameObject);
-        Button box = Build.Button(canvas.transform, "GiftBoxButton");
-        Build.Add<Animator>(box.gameObject);
-        GameObject item = MenuHidden(Build.Image(canvas.transform, "GiftItem").gameObject);
-        GameObject flash = MenuHidden(Build.Image(canvas.transform, "GiftFlash", Build.Sprite("flash")).gameObject);
-        GiftOpen gift = Build.Add<GiftOpen>(canvas.gameObject, "_BoxOpenSprite", Build.Sprite("box_open"), "_BoxImageRef", box.image, "_PopOutItemRef", item,
-            "_ItemFlash", flash, "BottomText", Build.Text(canvas.transform, "GiftBottomText"));
-        box.onClick.AddListener(gift.OpenPackage);
-        Build.Button(canvas.transform, "CloseGiftButton", gift.ClosePackage, "Close");
-        MenuHidden(canvas.gameObject);
     }
 }

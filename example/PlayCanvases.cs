@@ -47,7 +47,7 @@ public static partial class Scenes
         }
 
         GameObject escape = Build.Object("IngameEscapeKeyHandler");
-        HighscoreListGUI highscores = PlayHighscoreWindow();
+        HighscoreListGUI highscores = Build.Prefab(HighscoreWindow).GetComponent<HighscoreListGUI>();
         Canvas postgame = Build.Canvas("PostGameCanvas", null, false);
         postgame.tag = "PostGameCanvas";
         Build.Add<EscapeKeyHandler>(postgame.gameObject);
@@ -101,58 +101,5 @@ public static partial class Scenes
         Canvas selector = Build.Canvas("AnimalSelector", null, false);
         Build.Add<AnimalSelectorGUI>(selector.gameObject).enabled = false;
         return ui;
-    }
-
-    static HighscoreListGUI PlayHighscoreWindow()
-    {
-        GameObject row = Build.Prefab(() =>
-        {
-            Image image = Build.Image(null, "HighscoreRow");
-            Build.Text(image.transform, "Rank");
-            Build.Text(image.transform, "Name");
-            Build.Image(image.transform, "Animal");
-            Build.Text(image.transform, "Score");
-            return image.gameObject;
-        });
-        return Build.Prefab(() =>
-        {
-            Canvas canvas = Build.Canvas("HighscoreWindow");
-            Build.Add<EscapeKeyHandler>(canvas.gameObject);
-            Build.Add<GUIWindowHandler>(canvas.gameObject);
-            HighscoreListGUI list = Build.Add<HighscoreListGUI>(canvas.gameObject, "PlayerRowPrefab", row, "_HighlightedRowColor", Color.yellow, "_NormalRowColor", Color.white);
-            Build.Text(canvas.transform, "HighscoreTitle", "Highscores");
-            InputField input = Build.Add<InputField>("NameInput", canvas.transform);
-            input.textComponent = Build.Text(input.transform, "NameInputText");
-            input.onValueChanged.AddListener(list.OnNameInputValueChanged);
-            input.onEndEdit.AddListener(list.OnNameEditEnd);
-            Button autoComplete = Build.Button(canvas.transform, "AutoCompleteButton", list.OnAutoCompleteButtonPressed);
-            Text suggestion = Build.Text(autoComplete.transform, "AutoCompleteText");
-            autoComplete.gameObject.SetActive(false);
-            Button submit = Build.Button(canvas.transform, "SubmitButton", list.OnSubmitButtonPressed, "Submit");
-            Build.Add<ButtonText>(submit.GetComponentInChildren<Text>().gameObject, "_DisabledColor", Color.grey);
-            ScrollRect scroll = Build.Add<ScrollRect>("List", canvas.transform);
-            scroll.content = (RectTransform)Build.Object("Rows", scroll.transform, true).transform;
-            Build.Text(scroll.transform, "NoData", "No highscores yet.");
-            Button prev = Build.Button(canvas.transform, "PrevPageButton", list.OnPrevPageButtonPressed, "<");
-            Button next = Build.Button(canvas.transform, "NextPageButton", list.OnNextPageButtonPressed, ">");
-            prev.gameObject.SetActive(false);
-            next.gameObject.SetActive(false);
-            Build.Button(canvas.transform, "HighscoreCloseButton", list.OnCloseButtonPressed, "Close");
-            AnimalFilterGUI filter = Build.Add<AnimalFilterGUI>("AnimalFilter", canvas.transform);
-            Build.Button(filter.transform, "FilterAll", () => filter.SetFilter(string.Empty), "All");
-            foreach (PlayableAnimalList.Animal animal in Animals())
-            {
-                string name = animal.Name;
-                AnimalFilterGUI target = filter;
-                Build.Button(filter.transform, "Filter_" + name, () => target.SetFilter(name), name);
-            }
-            EngineHost.Set(list, "_SubmitButton", submit);
-            EngineHost.Set(list, "_LeaderboardHolder", scroll.content);
-            EngineHost.Set(list, "_AutoCompleteButton", autoComplete.gameObject);
-            EngineHost.Set(list, "_PrevPageButton", prev);
-            EngineHost.Set(list, "_NextPageButton", next);
-            EngineHost.Set(list, "_AutoCompleteSuggestion", suggestion);
-            return canvas.gameObject;
-        }).GetComponent<HighscoreListGUI>();
     }
 }

@@ -30,7 +30,7 @@ public static partial class Scenes
         {
             GameObject platform = PlayThing("LandingPlatform", "platform", false);
             Build.Add<BoxCollider2D>(platform, "size", new Vector2(70f, 6f));
-            Build.Add<AudioSource>(platform, "playOnAwake", false, "clip", new AudioClip { name = "applause" });
+            Build.Add<AudioSource>(platform, "clip", new AudioClip { name = "applause" });
             Build.Add<LandingDetector>(platform, "SoftLandingVelocity", 21f, "HighscorePrefab", Build.Prefab(() => Build.Text(null, "NewHighScore", "NEW HIGH SCORE!").gameObject),
                 "BackgroundLightPrefab", Build.Prefab(() => Build.Image(null, "BackgroundLight", Build.Sprite("light")).gameObject), "ConfettiPrefab", confetti);
             return platform;
@@ -59,10 +59,9 @@ public static partial class Scenes
         {
             GameObject coin = Build.Object(name);
             Build.Add<CircleCollider2D>(coin, "isTrigger", true, "radius", 2f);
-            Build.Add<AudioSource>(coin, "playOnAwake", false);
+            Build.Add<AudioSource>(coin);
             Build.Add<Animator>(coin);
             Canvas canvas = Build.Canvas(name + "Canvas", coin.transform);
-            canvas.renderMode = RenderMode.WorldSpace;
             Image image = Build.Image(canvas.transform, name + "Image", Build.Sprite(sprite));
             Build.Add<Coin>(coin, "ScoreValue", 10, "Pickup", pickup, "EnteredAudio", new AudioClip { name = sprite }, "DoubleCoinSprite", Build.Sprite("double_" + sprite), "CoinSpriteRef", image);
             if (trail != null)
@@ -89,7 +88,7 @@ public static partial class Scenes
                 checkpoint.tag = "Bell";
             }
             Build.Add<BoxCollider2D>(checkpoint, "isTrigger", true, "size", new Vector2(70f, 16f));
-            Build.Add<AudioSource>(checkpoint, "playOnAwake", false);
+            Build.Add<AudioSource>(checkpoint);
             Build.Add<AnimalGenerator>(checkpoint, "Position", new Vector3(2.5f, 0f, 0f));
             Build.Add<Checkpoints>(checkpoint, "Clickable", bell, "BonusMoneyPrefab", bonusCoin, "BonusOffsets", checkpoint.transform, "BonusBase", 0.002f,
                 "Incoming", Color.white, "Entered", Color.yellow, "Checked", Color.green, "Missed", Color.grey,
@@ -104,7 +103,7 @@ public static partial class Scenes
         {
             GameObject obstacle = PlayThing(name, name.ToLower(), false);
             Build.Add<CircleCollider2D>(obstacle, "radius", radius);
-            Build.Add<AudioSource>(obstacle, "playOnAwake", false, "clip", new AudioClip { name = "hit" });
+            Build.Add<AudioSource>(obstacle, "clip", new AudioClip { name = "hit" });
             Build.Add<CollisionPenalty>(obstacle, "PenaltyBase", penalty);
             if (balloon)
             {
@@ -123,7 +122,6 @@ public static partial class Scenes
         return Build.Prefab(() =>
         {
             Canvas canvas = Build.Canvas(name);
-            canvas.renderMode = RenderMode.WorldSpace;
             Text label = Build.Text(canvas.transform, name + "Text");
             Build.Add<Outline>(label.gameObject);
             Build.Add<BonusPoint>(canvas.gameObject, "BonusText", label);

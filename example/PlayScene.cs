@@ -12,7 +12,7 @@ public static partial class Scenes
         cameraObject.transform.position = new Vector3(0f, 20f, -10f);
         Build.Add<Camera>(cameraObject, "orthographicSize", 60f);
         Build.Add<AudioListener>(cameraObject);
-        Camera background = Build.Add<Camera>("BackgroundCamera", cameraObject.transform, "orthographicSize", 60f, "depth", -1f);
+        Camera background = Build.Add<Camera>("BackgroundCamera", cameraObject.transform, "orthographicSize", 60f);
         BoxCollider2D left = Build.Add<BoxCollider2D>("LeftBorder", null, "size", new Vector2(4f, 4000f));
         BoxCollider2D right = Build.Add<BoxCollider2D>("RightBorder", null, "size", new Vector2(4f, 4000f));
 
@@ -53,13 +53,13 @@ public static partial class Scenes
         avatar.tag = "Player";
         avatar.transform.position = new Vector3(-2f, 0f, 0f);
         Build.Add<SpriteRenderer>(avatar);
-        Build.Add<Rigidbody2D>(avatar, "isKinematic", true, "mass", 1f, "drag", 0.5f, "fixedAngle", true);
+        Build.Add<Rigidbody2D>(avatar, "isKinematic", true, "mass", 1f, "drag", 0.5f);
         Build.Add<CircleCollider2D>(avatar, "radius", 2.5f, "sharedMaterial", new PhysicsMaterial2D { name = "Bouncy", bounciness = 0.6f });
         Transform accessories = Build.Object("AccessoryHolder", avatar.transform).transform;
         Build.Add<AvatarController>(avatar, "ParachutePrefab", PlayParachute(), "HeightIndicatorRef", ui.Height, "_AccessoryHolder", accessories, "ParachuteForce", 10f, "MaxVelocity", 60f);
         Build.Add<StartSlingshot>(avatar);
         Build.Add<Shield>(avatar);
-        Build.Add<TrailRenderer>(avatar, "time", 0.6f, "startWidth", 3f);
+        Build.Add<TrailRenderer>(avatar, "time", 0.6f);
         GameObject glow = Build.Object("AvatarGlow");
         Build.Add<SpriteRenderer>(glow, "sprite", Build.Sprite("glow"));
         Build.Add<SelectiveTransformParent>(glow, "UseLateUpdate", true, "PositionParent", avatar.transform, "PositionOffset", new Vector3(0f, 0f, 1f));
@@ -76,7 +76,6 @@ public static partial class Scenes
         Transform checkpoints = Build.Object("Checkpoints", level.transform).transform;
         Transform obstacles = Build.Object("Obstacles", level.transform).transform;
         Canvas coins = Build.Canvas("Coins", level.transform);
-        coins.renderMode = RenderMode.WorldSpace;
         CanvasOptimizer optimizer = Build.Add<CanvasOptimizer>(coins.gameObject, "subjects", new List<GameObject>());
         Transform decorHolder = Build.Object("Decor", level.transform).transform;
         GameObject cliff = PlayThing("StartCliff", "cliff_" + name);
@@ -109,21 +108,20 @@ public static partial class Scenes
     static void PlayTutorial(GameObject avatar, PlayUi ui)
     {
         GameObject tutorial = Build.Object("Tutorial");
-        GameObject slingshot = PlayHint("SlingshotHint", tutorial.transform, "Pull the animal back and let go!", false);
+        GameObject slingshot = PlayHint("SlingshotHint", tutorial.transform, "Pull the animal back and let go!");
         slingshot.GetComponent<Canvas>().enabled = false;
         EngineHost.Set(ui.Settings, "_IntroHelper", slingshot.GetComponent<Canvas>());
-        GameObject tilt = PlayHint("TiltHint", tutorial.transform, "Tilt to steer!", false);
+        GameObject tilt = PlayHint("TiltHint", tutorial.transform, "Tilt to steer!");
         tilt.SetActive(false);
-        GameObject tap = PlayHint("TapHint", tutorial.transform, "Tap in the bell!", true);
+        GameObject tap = PlayHint("TapHint", tutorial.transform, "Tap in the bell!");
         tap.SetActive(false);
-        Build.Add<TutorialHandler>(tutorial, "StartSlingshotRefGizmo", slingshot, "TapCheckpointRefGizmo", tap, "OpenParachuteRefGizmo", PlayHint("ParachuteHint", tutorial.transform, "Swipe up for the parachute!", false),
+        Build.Add<TutorialHandler>(tutorial, "StartSlingshotRefGizmo", slingshot, "TapCheckpointRefGizmo", tap, "OpenParachuteRefGizmo", PlayHint("ParachuteHint", tutorial.transform, "Swipe up for the parachute!"),
             "TiltForControlGizmo", tilt, "AvatarRef", avatar.GetComponent<AvatarController>(), "LastTiltControl", 0.5f, "HelpedTaps", 2);
     }
 
-    static GameObject PlayHint(string name, Transform parent, string text, bool world)
+    static GameObject PlayHint(string name, Transform parent, string text)
     {
         Canvas canvas = Build.Canvas(name, parent);
-        canvas.renderMode = world ? RenderMode.WorldSpace : RenderMode.ScreenSpaceOverlay;
         Build.Add<Animator>(canvas.gameObject);
         Build.Text(canvas.transform, name + "Text", text);
         return canvas.gameObject;

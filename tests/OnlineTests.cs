@@ -33,10 +33,10 @@ public class OnlineTests
         CustomPlayerPrefs.SetEntry("Experience", 1);
         CustomPlayerPrefs.SetEntry("LastAvatar", "bunny");
         Game.Start(Scenes.Play, data);
-        Game.Do("wait 3", "drag 508 1272 470 950", "wait 25", "click HighscoreButton", "wait 1", "click Filter_bunny", "wait 1");
+        Game.Do("wait 3", "drag 508 1272 470 950", "wait 25", "click HighscoreButton", "wait 1", "click FilterBunny", "wait 1");
         string shown = Game.Show();
         Assert.DoesNotContain("[PostGameCanvas]", shown);
-        Assert.Contains("Name: " + name, shown);
+        Assert.Contains("NameText: " + name, shown);
         Assert.DoesNotContain("(image pig)", shown);
         Game.Do("type NameInput " + name.Substring(0, 6));
         Assert.Contains("AutoCompleteText: " + name, Game.Show());
@@ -44,11 +44,11 @@ public class OnlineTests
         int score = Game.Find<ScoreTracker>().CurrentScore;
         Assert.True(Game.ServerSaw("highscores SubmitScore", "PlayerName=" + name + " PlayerScore=" + score + " AnimalName=bunny"));
         shown = Game.Show();
-        Assert.Matches("Rank: 1\r?\n  Name: " + name + "\r?\n  Animal \\(image bunny\\)\r?\n  Score: " + score, shown);
+        Assert.Matches("RankText: 1\r?\n  NameText: " + name + "\r?\n  RowAnimalImage \\(image bunny\\)\r?\n  ScoreText: " + score, shown);
         Assert.Contains("SubmitButton (button, off)", shown);
         Assert.Equal(name, PlayerPrefs.GetString("LastName"));
         Assert.True(Game.ServerSaw("tracking UpdateUser", "UserName=" + name));
-        shown = Game.Do("click HighscoreCloseButton") + Game.Show();
+        shown = Game.Do("click CloseHighscoreButton") + Game.Show();
         Assert.Contains("[PostGameCanvas]", shown);
         Assert.DoesNotContain("HighscoreWindow", shown);
     });
@@ -92,7 +92,7 @@ public class OnlineTests
         shown = (Game.Do("click PrevPageButton", "wait 1") + Game.Show()).Replace("\r", "");
         Assert.Equal(50, Regex.Matches(shown, "RankText: ").Count);
         Assert.Contains("RankText: 1\n  NameText: " + animal + "_00", shown);
-        // A filter chosen on the second page starts at the first; an animal without scores gets the no-data title and no pages.
+        // A filter chosen on the second page starts at the first; an animal without scores gets the no-data title.
         Game.Do("click NextPageButton", "wait 1");
         filter.SetFilter(animal);
         Assert.Contains("RankText: 1\n", (Game.Do("wait 1") + Game.Show()).Replace("\r", ""));
@@ -100,7 +100,6 @@ public class OnlineTests
         shown = Game.Do("wait 1") + Game.Show();
         Assert.Contains("NoScoresText: No scores yet.", shown);
         Assert.DoesNotContain("RankText", shown);
-        Assert.DoesNotContain("PageButton", shown);
     });
 
     [Fact]

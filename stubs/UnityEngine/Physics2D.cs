@@ -17,8 +17,6 @@ namespace UnityEngine
         public float mass = 1f;
         public float drag;
         public bool isKinematic;
-        public bool fixedAngle;
-        public bool simulated = true;
         public PhysicsMaterial2D sharedMaterial;
         [NonSerialized] internal Vector2 Force;
 
@@ -126,7 +124,6 @@ namespace UnityEngine
     public class DistanceJoint2D : Joint2D
     {
         public float distance = 1f;
-        public bool maxDistanceOnly;
     }
 
     public static class Physics2D
@@ -155,7 +152,7 @@ namespace UnityEngine
         static void Step(float dt)
         {
             List<GameObject> world = Engine.WorldObjects().Where(g => g.activeInHierarchy).ToList();
-            List<Rigidbody2D> bodies = world.SelectMany(g => g.GetComponents<Rigidbody2D>()).Where(b => b.simulated).ToList();
+            List<Rigidbody2D> bodies = world.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList();
             foreach (Rigidbody2D body in bodies)
             {
                 if (!body.isKinematic)
@@ -184,7 +181,7 @@ namespace UnityEngine
             Rigidbody2D b = joint.connectedBody;
             Vector2 delta = b.position - a.position;
             float length = delta.magnitude;
-            if (length < 1e-5f || joint.maxDistanceOnly && length <= joint.distance)
+            if (length < 1e-5f)
             {
                 return;
             }
@@ -199,11 +196,8 @@ namespace UnityEngine
             a.position += axis * error * wa / (wa + wb);
             b.position -= axis * error * wb / (wa + wb);
             float separating = Vector2.Dot(b.velocity - a.velocity, axis);
-            if (separating > 0f || !joint.maxDistanceOnly)
-            {
-                a.velocity += axis * separating * wa / (wa + wb);
-                b.velocity -= axis * separating * wb / (wa + wb);
-            }
+            a.velocity += axis * separating * wa / (wa + wb);
+            b.velocity -= axis * separating * wb / (wa + wb);
         }
 
         internal static bool Contains(Collider2D c, Vector2 point)

@@ -53,7 +53,6 @@ namespace UnityEngine
     public class TrailRenderer : Renderer
     {
         public float time = 1f;
-        public float startWidth = 1f;
     }
 
     public class LineRenderer : Renderer
@@ -80,7 +79,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public Color backgroundColor = Color.black;
-        public float depth;
 
         public static Camera main
         {
@@ -111,7 +109,6 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips = new AnimationClip[0];
     }
 
     public class AnimationClip : Object
@@ -161,8 +158,7 @@ namespace UnityEngine
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            AnimationClip clip = runtimeAnimatorController == null ? null : System.Array.Find(runtimeAnimatorController.animationClips, c => c.name == CurrentState);
-            return new[] { new AnimatorClipInfo { clip = clip ?? new AnimationClip { name = CurrentState } } };
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = CurrentState } } };
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -180,7 +176,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool playOnAwake = true;
         public int PlayCount;
 
         public void Play()
@@ -203,15 +198,8 @@ namespace UnityEngine
         public static float volume = 1f;
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay,
-        WorldSpace
-    }
-
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode;
     }
 
     public class CanvasGroup : Behaviour

@@ -51,11 +51,10 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public int fontSize = 14;
-        public float lineSpacing = 1f;
 
         public float preferredHeight
         {
-            get { return (text.Split('\n').Length) * fontSize * lineSpacing; }
+            get { return (text.Split('\n').Length) * fontSize; }
         }
     }
 

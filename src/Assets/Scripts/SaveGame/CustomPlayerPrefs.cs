@@ -124,9 +124,9 @@ public static class CustomPlayerPrefs
 		SaveKeys(keys);
 		PlayerPrefs.Save();
 		// The owners read their entries in Awake; they read the restored ones again.
-		foreach (GameObject owner in new HashSet<GameObject> { Object.FindObjectOfType<CoinOwner>().gameObject, Object.FindObjectOfType<AnimalOwner>().gameObject, Object.FindObjectOfType<LevelOwner>().gameObject })
+		foreach (MonoBehaviour owner in new MonoBehaviour[] { Object.FindObjectOfType<CoinOwner>(), Object.FindObjectOfType<AnimalOwner>(), Object.FindObjectOfType<LevelOwner>() })
 		{
-			owner.SendMessage("Awake");
+			owner.GetType().GetMethod("Awake", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(owner, null);
 		}
 	}
 

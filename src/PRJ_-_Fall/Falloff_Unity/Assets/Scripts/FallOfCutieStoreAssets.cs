@@ -9,11 +9,6 @@ public class FallOfCutieStoreAssets : IStoreAssets
 
     private static readonly VirtualCurrency _CoinCurrency = new VirtualCurrency("Coins", "The coins collected while falling", "coin_currency_id");
 
-    public int GetVersion()
-    {
-        return 1;
-    }
-
     public VirtualCurrency[] GetCurrencies()
     {
         return new VirtualCurrency[] { _CoinCurrency };

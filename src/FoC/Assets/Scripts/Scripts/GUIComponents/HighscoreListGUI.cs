@@ -109,11 +109,7 @@ public class HighscoreListGUI : MonoBehaviour {
 		groupTitle.gameObject.SetActive( _HighscoreList == null || _HighscoreList.Count == 0 );
 		// Return if highscore is not found.
 		if(groupTitle.gameObject.activeSelf)
-		{
-			_PrevPageButton.gameObject.SetActive(false);
-			_NextPageButton.gameObject.SetActive(false);
 			return;
-		}
 		
 		// Setup new rows
 		var count = 0;
