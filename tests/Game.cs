@@ -152,6 +152,36 @@ public static class Game
         return false;
     }
 
+    // Sends a score to the highscore stand-in, as another phone would.
+    public static void PostScore(string name, int score, string animal)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("Service", "SubmitScore");
+        form.AddField("PlayerName", name);
+        form.AddField("PlayerScore", score);
+        form.AddField("AnimalName", animal);
+        WWW post = new WWW("http://highscores.example/focweb/foc_highscore.php", form);
+        while (!post.isDone)
+        {
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    // Runs the body with the web services out of reach, as on a phone without a connection.
+    public static void Offline(Action body)
+    {
+        string proxy = Environment.GetEnvironmentVariable("http_proxy");
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
+        try
+        {
+            body();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("http_proxy", proxy);
+        }
+    }
+
     public static string Show()
     {
         return Program.Show();

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -41,25 +40,16 @@ public class GateTests
     });
 
     [Fact]
-    public void RegisteredDeviceOfflineIsBlockedByTheOfflineAction() => Game.Run(() =>
+    public void RegisteredDeviceOfflineIsBlockedByTheOfflineAction() => Game.Run(() => Game.Offline(() =>
     {
-        string proxy = Environment.GetEnvironmentVariable("http_proxy");
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
-        try
-        {
-            string data = Game.NewDevice();
-            Application.persistentDataPath = data;
-            PlayerPrefs.SetInt("Welsato.CopyProtection.DeviceRegistered", 1);
-            Game.Start(Scenes.Gate, data);
-            Game.Do("wait 1");
-            Assert.Contains("internet connection", Game.Show());
-            Assert.Equal(0f, Time.timeScale);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("http_proxy", proxy);
-        }
-    });
+        string data = Game.NewDevice();
+        Application.persistentDataPath = data;
+        PlayerPrefs.SetInt("Welsato.CopyProtection.DeviceRegistered", 1);
+        Game.Start(Scenes.Gate, data);
+        Game.Do("wait 1");
+        Assert.Contains("internet connection", Game.Show());
+        Assert.Equal(0f, Time.timeScale);
+    }));
 
     [Fact]
     public void BetaPasswordIsSentHashedAndRefused() => Game.Run(() =>

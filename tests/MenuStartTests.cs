@@ -182,5 +182,7 @@ public class MenuStartTests
         LocalizedLabelGUI[] labels = UnityEngine.Object.FindObjectsOfType<LocalizedLabelGUI>();
         Assert.NotEmpty(labels);
         Assert.All(labels, label => Assert.Matches("^[A-Z][^<>]*$", label.TextComponent.text));
+        Localization.SetCurrentLanguage("klingon");
+        Assert.Equal("english", Localization.CurrentLanguage);
     });
 }

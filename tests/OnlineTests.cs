@@ -15,19 +15,8 @@ public class OnlineTests
     public void HighscoreWindowAfterARoundCompletesTheNameSubmitsTheBetterScoreAndCloses() => Game.Run(() =>
     {
         string name = "hana" + Guid.NewGuid().ToString("N").Substring(0, 6);
-        foreach (string animal in new[] { "bunny", "pig" })
-        {
-            WWWForm earlier = new WWWForm();
-            earlier.AddField("Service", "SubmitScore");
-            earlier.AddField("PlayerName", name);
-            earlier.AddField("PlayerScore", 1);
-            earlier.AddField("AnimalName", animal);
-            WWW post = new WWW("http://highscores.example/focweb/foc_highscore.php", earlier);
-            while (!post.isDone)
-            {
-                System.Threading.Thread.Sleep(10);
-            }
-        }
+        Game.PostScore(name, 1, "bunny");
+        Game.PostScore(name, 1, "pig");
         string data = Game.NewDevice();
         Application.persistentDataPath = data;
         CustomPlayerPrefs.SetEntry("Experience", 1);
@@ -60,16 +49,7 @@ public class OnlineTests
         string animal = "dodo" + Guid.NewGuid().ToString("N").Substring(0, 6);
         for (int i = 0; i < 51; i++)
         {
-            WWWForm form = new WWWForm();
-            form.AddField("Service", "SubmitScore");
-            form.AddField("PlayerName", animal + "_" + i.ToString("00"));
-            form.AddField("PlayerScore", 0);
-            form.AddField("AnimalName", animal);
-            WWW post = new WWW("http://highscores.example/focweb/foc_highscore.php", form);
-            while (!post.isDone)
-            {
-                System.Threading.Thread.Sleep(5);
-            }
+            Game.PostScore(animal + "_" + i.ToString("00"), 0, animal);
         }
         string data = Game.NewDevice();
         Application.persistentDataPath = data;
@@ -103,25 +83,16 @@ public class OnlineTests
     });
 
     [Fact]
-    public void HighscoreListWithoutConnectionSaysSo() => Game.Run(() =>
+    public void HighscoreListWithoutConnectionSaysSo() => Game.Run(() => Game.Offline(() =>
     {
-        string proxy = Environment.GetEnvironmentVariable("http_proxy");
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
-        try
-        {
-            string data = Game.NewDevice();
-            Application.persistentDataPath = data;
-            CustomPlayerPrefs.SetEntry("FirstStart", false);
-            Game.Start(Scenes.Menu, data);
-            string shown = Game.Do("wait 1", "click SettingsButton", "click HighscoreButton", "wait 1") + Game.Show();
-            Assert.Contains("NoScoresText: No internet connection.", shown);
-            Assert.DoesNotContain("RankText", shown);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("http_proxy", proxy);
-        }
-    });
+        string data = Game.NewDevice();
+        Application.persistentDataPath = data;
+        CustomPlayerPrefs.SetEntry("FirstStart", false);
+        Game.Start(Scenes.Menu, data);
+        string shown = Game.Do("wait 1", "click SettingsButton", "click HighscoreButton", "wait 1") + Game.Show();
+        Assert.Contains("NoScoresText: No internet connection.", shown);
+        Assert.DoesNotContain("RankText", shown);
+    }));
 
     // Tracking: the server's log lines are matched whole, as session ids are counted over all tests.
     [Fact]

@@ -175,7 +175,8 @@ public class RoundTests
         Assert.True(pitch > 1.02f);
         Assert.True(CoinOwner.Coins - coins >= 5);
         Assert.True(score.CurrentScore - points >= 10 * score.CurrentCombo * (CoinOwner.Coins - coins));
-        Assert.Equal(score.StarCombo == stars.Length, Social.Reported.Contains("progress achievement_stars 100"));
+        Assert.Equal(stars.Length, score.StarCombo);
+        Assert.Contains("progress achievement_stars 100", Social.Reported);
         Assert.Contains("progress achievement_magnetic_play 100", Social.Reported);
     });
 
@@ -362,13 +363,15 @@ public class RoundTests
             Game.Do("tap 540 900");
         }
         Assert.Equal(bells.Length, AccuracyHandler.GetAccuracyCount(Accuracy.PERFECT));
-        Assert.Equal(bells.Length >= 5, Social.Reported.Contains("progress achievement_perfect_streak 100"));
+        Assert.Equal(5, bells.Length);
+        Assert.Contains("progress achievement_perfect_streak 100", Social.Reported);
         Assert.DoesNotContain("fan_favourite", string.Join(",", Social.Reported));
         Play(() => Game.Find<AvatarController>().CanOpenParachute);
         Game.Do("drag 540 600 540 1000");
         FallTo(-1000f);
         Game.Do("wait 1");
-        Assert.Equal(score.CurrentScore > 1000000, Social.Reported.Contains("progress achievement_million_points_baby 100"));
+        Assert.True(score.CurrentScore > 1000000);
+        Assert.Contains("progress achievement_million_points_baby 100", Social.Reported);
         Assert.Contains("progress achievement_fan_favourite 100", Social.Reported);
         Assert.DoesNotContain("rough_landing", string.Join(",", Social.Reported));
         Game.Do("wait 1.2", "click MenuButton", "wait 1");
