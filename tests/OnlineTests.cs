@@ -92,6 +92,11 @@ public class OnlineTests
         string shown = Game.Do("wait 1", "click SettingsButton", "click HighscoreButton", "wait 1") + Game.Show();
         Assert.Contains("NoScoresText: No internet connection.", shown);
         Assert.DoesNotContain("RankText", shown);
+        // A score that did not reach the list can be submitted again.
+        CustomPlayerPrefs.SetEntry("Experience", 1);
+        Game.Do("load Play", "wait 3", "drag 508 1272 470 950", "wait 25", "click HighscoreButton", "wait 1", "type NameInput lena", "click SubmitButton", "wait 1");
+        Assert.Contains("SubmitButton (button)", Game.Show());
+        Assert.Equal(0, PlayerPrefs.GetInt("lenafoxScore", 0));
     }));
 
     // Tracking: the server's log lines are matched whole, as session ids are counted over all tests.

@@ -355,8 +355,11 @@ public class RoundTests
         Assert.Equal((int)Bonuswheel.Bonuses.NONE, PlayerPrefs.GetInt("RolledBonus"));
         Assert.True(Social.localUser.authenticated);
         Checkpoints[] bells = UnityEngine.Object.FindObjectsOfType<Checkpoints>().Where(c => c.Clickable).OrderByDescending(c => c.transform.position.y).ToArray();
+        List<string> unlocked = new List<string>();
+        Game.Find<CuteCannonballAchievement>().OnAchievementUnlocked += a => unlocked.Add(a.AchievementID);
         Pull(-160f, 435f);
         Assert.Contains("progress achievement_cute_cannonball 100", Social.Reported);
+        Assert.Equal(new[] { "achievement_cute_cannonball" }, unlocked);
         foreach (Checkpoints bell in bells)
         {
             FallTo(bell.transform.position.y + 1.59f, Lane());
@@ -376,6 +379,10 @@ public class RoundTests
         Assert.DoesNotContain("rough_landing", string.Join(",", Social.Reported));
         Game.Do("wait 1.2", "click MenuButton", "wait 1");
         Assert.Contains(Social.Reported, r => r.StartsWith("progress achievement_catch_em_all 14.28"));
+        // Partial progress is reported, not announced as unlocked.
+        Game.Find<CatchEmAllAchievement>().OnAchievementUnlocked += a => unlocked.Add(a.AchievementID);
+        Game.Find<CatchEmAllAchievement>().CheckProgress();
+        Assert.Equal(new[] { "achievement_cute_cannonball" }, unlocked);
     });
 
     // The player's side: a new device with its preferences and the Play scene ready, pulls, frames with tilt steering towards x.

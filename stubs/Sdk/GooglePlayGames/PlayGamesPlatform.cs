@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games saved games: named saved games kept as files in a folder; callbacks are called at once.
+// Stand-in for Google Play Games saved games: named saved games kept as files in a folder; callbacks are called at once. A commit closes the opened game.
 using System;
 using System.IO;
 using UnityEngine;
@@ -7,7 +7,8 @@ namespace GooglePlayGames
 {
     public enum SavedGameRequestStatus
     {
-        Success
+        Success,
+        BadInputError
     }
 
     public class SavedGameMetadata
@@ -18,6 +19,8 @@ namespace GooglePlayGames
         }
 
         public string Filename { get; }
+
+        internal bool Closed { get; set; }
     }
 
     public class PlayGamesPlatform
@@ -54,7 +57,13 @@ namespace GooglePlayGames
 
         public void CommitUpdate(SavedGameMetadata game, byte[] data, Action<SavedGameRequestStatus, SavedGameMetadata> callback)
         {
+            if (game.Closed)
+            {
+                callback(SavedGameRequestStatus.BadInputError, game);
+                return;
+            }
             File.WriteAllBytes(PathOf(game.Filename), data);
+            game.Closed = true;
             callback(SavedGameRequestStatus.Success, game);
         }
 

@@ -144,11 +144,18 @@ public static class CustomPlayerPrefs
 			data.Append(Escape(entry.Key)).Append('\t').Append(entry.Value).Append('\t').Append(value).Append('\n');
 		}
 
-		PlayGamesPlatform.Instance.SavedGame.CommitUpdate(_SavedGame, Encoding.UTF8.GetBytes(data.ToString()), (status, game) =>
+		// A commit closes the saved game, so each write opens it again.
+		PlayGamesPlatform.Instance.SavedGame.OpenWithAutomaticConflictResolution(_SavedGame.Filename, (openStatus, game) =>
 		{
-			if (status == SavedGameRequestStatus.Success)
+			if (openStatus == SavedGameRequestStatus.Success)
 			{
-				_SavedGame = game;
+				PlayGamesPlatform.Instance.SavedGame.CommitUpdate(game, Encoding.UTF8.GetBytes(data.ToString()), (status, committed) =>
+				{
+					if (status != SavedGameRequestStatus.Success)
+					{
+						Debug.LogWarning("Saved game not written: " + status);
+					}
+				});
 			}
 		});
 	}

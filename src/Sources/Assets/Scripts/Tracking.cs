@@ -166,7 +166,8 @@ namespace Welsato {
             WWWForm Fields = new WWWForm();
             Fields.AddField("SessionID", _SessionID);
             CallApi("SessionHeartbeat", Fields, delegate(WWW result) {
-                _LastHeartbeat = DateTime.Now;
+                if(string.IsNullOrEmpty(result.error))
+                    _LastHeartbeat = DateTime.Now;
             });
         }
 

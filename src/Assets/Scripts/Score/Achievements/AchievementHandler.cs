@@ -16,7 +16,7 @@ public class AchievementHandler : MonoBehaviour
 			Social.ReportProgress(AchievementID, progress, 
 			                      success => 
 			                      {
-				if(OnAchievementUnlocked != null)
+				if(success && progress >= 100.0f && OnAchievementUnlocked != null)
 					OnAchievementUnlocked(this);
 			});
 		}

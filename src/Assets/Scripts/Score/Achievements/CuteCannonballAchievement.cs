@@ -22,6 +22,5 @@ public class CuteCannonballAchievement : AchievementHandler
 		if (jumpForce.y < -4000.0f) {
 			UnlockAchievement ();
 		}
-		FindObjectOfType<AvatarController> ().OnJump += CuteCannonballAchievement_OnJump;
 	}
 }

@@ -154,7 +154,7 @@ public class HighscoreListGUI : MonoBehaviour {
 			{
 				rowTrans.GetComponent<Image>().color = _HighlightedRowColor;
 				
-				var width = Mathf.Clamp01(i/(float)(_LeaderboardHolder.childCount-1));
+				var width = Mathf.Clamp01(i/(float)Mathf.Max(1, _LeaderboardHolder.childCount-1));
 				_LeaderboardHolder.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1-width;
 				retBool = true;
 			}
@@ -223,7 +223,7 @@ public class HighscoreListGUI : MonoBehaviour {
 		}
 	}
 
-	IEnumerator SubmitScore()
+	IEnumerator SubmitScore(int PreviousBest)
 	{
 		WWWForm postSubmitScoreForm = new WWWForm();
 		postSubmitScoreForm.AddField("Service", "SubmitScore");
@@ -233,6 +233,14 @@ public class HighscoreListGUI : MonoBehaviour {
 		WWW postSubmitScore = new WWW("http://highscores.example/focweb/foc_highscore.php", postSubmitScoreForm);
 		
 		yield return postSubmitScore;
+
+		if(!string.IsNullOrEmpty(postSubmitScore.error))
+		{
+			// Not sent: the score stays to be submitted again
+			CustomPlayerPrefs.SetEntry( _LastName + CustomPlayerPrefs.GetString( "LastAvatar", string.Empty ) + "Score", PreviousBest );
+			_AlreadySubmitted = false;
+			_SubmitButton.interactable = true;
+		}
 
 		StartCoroutine(GetPlayerList(AnimalFilterGUI.LastFilter));
 	}
@@ -344,11 +352,12 @@ public class HighscoreListGUI : MonoBehaviour {
 		if( scoreTracker != null )
 		{
 			int userScore = scoreTracker.CurrentScore;
-			if( userScore > CustomPlayerPrefs.GetInt(_LastName + CustomPlayerPrefs.GetString( "LastAvatar", string.Empty ) + "Score", 0) )
+			int previousBest = CustomPlayerPrefs.GetInt(_LastName + CustomPlayerPrefs.GetString( "LastAvatar", string.Empty ) + "Score", 0);
+			if( userScore > previousBest )
 			{
 				_AlreadySubmitted = true;
 				CustomPlayerPrefs.SetEntry( _LastName + CustomPlayerPrefs.GetString( "LastAvatar", string.Empty ) + "Score", userScore );
-				StartCoroutine(SubmitScore());
+				StartCoroutine(SubmitScore(previousBest));
 			}
 		}
 
