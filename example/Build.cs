@@ -18,7 +18,11 @@ public static class Build
 
     public static T Add<T>(GameObject go, params object[] fields) where T : Component
     {
-        T component = go.GetComponent<T>() ?? go.AddComponent<T>();
+        T component = go.GetComponent<T>();
+        if (component == null)
+        {
+            component = go.AddComponent<T>();
+        }
         for (int i = 0; i + 1 < fields.Length; i += 2)
         {
             EngineHost.Set(component, (string)fields[i], fields[i + 1]);

@@ -266,7 +266,7 @@ public class MenuWindowHandler : MonoBehaviour
             bool IsReferenceInRemove = ButtonsToHideWhenActive.Contains(source);
             if (IsReferenceInRemove)
             {
-                Animator TempAnim = button.GetComponent<Animator>();
+                Animator TempAnim = source.GetComponent<Animator>();
                 if (TempAnim != null)
                 {
                     TempAnim.Play("DisableButton");
@@ -294,7 +294,7 @@ public class MenuWindowHandler : MonoBehaviour
                 Animator AnimRef = SelectedIndicator.GetComponent<Animator>();
                 if (AnimRef != null)
                 {
-                    Animator SourceAnimRef = button.GetComponent<Animator>();
+                    Animator SourceAnimRef = source.GetComponent<Animator>();
                     if(SourceAnimRef != null && SourceAnimRef.enabled)
                         AnimRef.Play("TabButtonPop");
                 }
@@ -772,7 +772,7 @@ public class NotificationHandler : MonoBehaviour
         {
             RateUSNotification.SetActive(true);
         }
-        else if (Idles > 0 && RatingStatus == RatingStatuses.RATED || RatingStatus == RatingStatuses.DISCARDED)
+        else if (Idles > 0 && (RatingStatus == RatingStatuses.RATED || RatingStatus == RatingStatuses.DISCARDED))
         {
             SelfMarketing[UnityEngine.Random.Range(0, SelfMarketing.Count)].SetActive(true);
         }

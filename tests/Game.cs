@@ -114,11 +114,11 @@ public static class Game
     }
 
     // Starts the game on a fresh device (or on the given device folder) and loads the scene.
-    public static string Start(string scene, string data = null)
+    public static string Start(string scene, string data = null, int seed = 1)
     {
         UnityEngine.Debug.Output = line => { };
         Application.persistentDataPath = data ?? NewDevice();
-        UnityEngine.Random.InitState(1);
+        UnityEngine.Random.InitState(seed);
         Scenes.Register();
         return Do("load " + scene);
     }

@@ -275,11 +275,15 @@ public class MenuJobsTests
         CoinOwner.Coins = 500;
         Assert.Contains("GiftPackageText", Game.Do("wait 1") + Game.Show());
         CoinOwner.Coins = 100;
+        string shown = Game.Do("wait 1") + Game.Show();
+        Assert.Contains("Idle", shown);
+        Assert.DoesNotContain("SelfAdText", shown);
+        CoinOwner.Coins = 95;
         Assert.Contains("SelfAdText", Game.Do("wait 1") + Game.Show());
         NotificationHandler.RatingStatus = NotificationHandler.RatingStatuses.PENDING;
         CoinOwner.Coins = 90;
         Assert.Contains("RateQuestionText", Game.Do("wait 1") + Game.Show());
-        string shown = Game.Do("click RateNoButton") + Game.Show();
+        shown = Game.Do("click RateNoButton") + Game.Show();
         Assert.DoesNotContain("RateQuestionText", shown);
         Assert.Equal("DISCARDED", PlayerPrefs.GetString("RatingStatus"));
         NotificationHandler.RatingStatus = NotificationHandler.RatingStatuses.TOO_SOON;

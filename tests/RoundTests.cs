@@ -183,7 +183,8 @@ public class RoundTests
     [Fact]
     public void HittingABalloonCostsItsPenaltyShakesTheCameraReddensTheTrailAndPopsIt() => Game.Run(() =>
     {
-        Begin(false);
+        Game.Start(Scenes.Play, Device(false), 3);
+        Game.Do("wait 3");
         AvatarController avatar = Game.Find<AvatarController>();
         ScoreTracker score = Game.Find<ScoreTracker>();
         BalloonPop balloon = Game.Find<BalloonPop>();
@@ -323,8 +324,10 @@ public class RoundTests
         {
             Play(() => Time.timeScale < 0.05f);
             Assert.InRange(avatar.transform.position.y - bells[i].transform.position.y, 0f, 1f);
-            Game.Do("tap 540 900", "wait 1.2");
+            // Time comes back within the revert's 0.2 s, however slow it was.
+            Game.Do("tap 540 900", "wait 0.3");
             Assert.Equal(1f, Time.timeScale);
+            Game.Do("wait 0.9");
         }
         Assert.Equal(2, AccuracyHandler.GetAccuracyCount(Accuracy.PERFECT));
         Assert.DoesNotContain("TapHint", Game.Show());

@@ -4,14 +4,27 @@ using Xunit;
 // The rules the jobs rest on: rhythms.
 public class RulesTests
 {
-    [Fact]
-    public void BjorklundSpreadsHitsEvenly()
+    // 13/3 is one of the level generator's own draws, 8/5 has more hits than rests.
+    [Theory]
+    [InlineData(13, 5)]
+    [InlineData(13, 3)]
+    [InlineData(8, 5)]
+    public void BjorklundSpreadsHitsAndRestsEvenly(int length, int hits)
     {
-        int length = 13, hits = 5;
         string rhythm = EuclideanRhytm.Bjorklund(length, hits, "x", ".");
         Assert.Equal(length, rhythm.Length);
         Assert.Equal(hits, rhythm.Count(c => c == 'x'));
-        int[] gaps = (rhythm + rhythm).Select((c, i) => c == 'x' ? i : -1).Where(i => i >= 0).Take(hits + 1).Zip((rhythm + rhythm).Select((c, i) => c == 'x' ? i : -1).Where(i => i >= 0).Skip(1), (a, b) => b - a).Take(hits).ToArray();
-        Assert.True(gaps.Max() - gaps.Min() <= 1, rhythm);
+        foreach (char beat in "x.")
+        {
+            int[] at = Enumerable.Range(0, length).Where(i => rhythm[i] == beat).ToArray();
+            int[] gaps = at.Select((i, n) => (at[(n + 1) % at.Length] - i + length - 1) % length + 1).ToArray();
+            Assert.True(gaps.Max() - gaps.Min() <= 1, rhythm);
+        }
+    }
+
+    [Fact]
+    public void RhythmBinaryGivesTheGreatestCommonDivisor()
+    {
+        Assert.Equal(4, EuclideanRhytm.RhythmBinary(12, 8));
     }
 }

@@ -237,6 +237,11 @@ public class AnimalSelectorGUI : MonoBehaviour
 		}
 		else
 		{
+			if (this._SubscribeToStoreEvents)
+			{
+				StoreEvents.OnMarketPurchase += this.onMarketPurchase;
+				StoreEvents.OnItemPurchased += this.onItemPurchased;
+			}
 			this.InitAnimalRows(true, false);
 			this.onSoomlaStoreInitialized();
 		}
@@ -639,6 +644,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 					{
 						UnityEngine.Object.Destroy(this._AnimalHolder.GetChild(i).gameObject);
 					}
+					this._AnimalHolder.DetachChildren();
 					this._AnimalsRepresented.Clear();
 				}
 				else

@@ -35,7 +35,7 @@ public class CanvasOptimizer : MonoBehaviour
                 invalid = sub;
             }
         }
-        if (invalid != null)
+        if (!ReferenceEquals(invalid, null))
         {
             subjects.Remove(invalid);
         }

@@ -78,6 +78,14 @@ namespace UnityEngine
             Engine.ParentChanged(_GameObject, wasActive);
         }
 
+        public void DetachChildren()
+        {
+            foreach (Transform child in _Children.ToArray())
+            {
+                child.SetParent(null);
+            }
+        }
+
         public Transform GetChild(int index)
         {
             return _Children[index];

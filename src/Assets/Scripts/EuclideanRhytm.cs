@@ -10,7 +10,7 @@ public class EuclideanRhytm : MonoBehaviour {
 
 	public static int RhythmBinary (int m, int k) {
 		if (k == 0) {
-			return k;
+			return m;
 		}
 
 		return RhythmBinary (k, m % k);
@@ -38,7 +38,7 @@ public class EuclideanRhytm : MonoBehaviour {
 			tmp.Add (tmpPattern [j++]);
 		}
 
-		return _BjorklundIteration (tmp, hits);
+		return _BjorklundIteration (tmp, Math.Min (hits, length - hits));
 	}
 
 	private static string _BjorklundIteration (List<string> tmp, int k) {
@@ -61,7 +61,7 @@ public class EuclideanRhytm : MonoBehaviour {
 		while (j < tmp.Count) {
 			newTmp.Add (tmp [j++]);
 		}
-		return _BjorklundIteration (newTmp, tmp.Count % k);
+		return _BjorklundIteration (newTmp, Math.Min (k, tmp.Count - k));
 	}
 
 	private static string DebugTMP (List<string> tmp) {

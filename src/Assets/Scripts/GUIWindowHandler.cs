@@ -15,7 +15,8 @@ public class GUIWindowHandler : MonoBehaviour {
 	}
 
 	void OnDestroy () {
-		GetComponent<EscapeKeyHandler>().OnEscapePressed -= GUIWindowHandler_OnEscapePressed;
+		if (GetComponent<EscapeKeyHandler>() != null)
+			GetComponent<EscapeKeyHandler>().OnEscapePressed -= GUIWindowHandler_OnEscapePressed;
 	}
 
 	void GUIWindowHandler_OnEscapePressed ()

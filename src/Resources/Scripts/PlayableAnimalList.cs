@@ -77,7 +77,7 @@ public class PlayableAnimalList : MonoBehaviour
             }
         }
 
-        return 1;
+        return -1;
     }
 
     public static Animal GetRandomAnimal() {

@@ -71,6 +71,7 @@ public class PlayLevelButton : MonoBehaviour {
 				if (_LevelSelectorRef.SelectedLevelRepresentation.SoomlaID == string.Empty)
 				{
 					GetComponent<Button>().interactable = false;
+					_PriceTextRef.gameObject.SetActive(true);
 					_PriceTextRef.text = "soon";
 					return;
 				}

@@ -100,7 +100,7 @@ public class TutorialHandler : MonoBehaviour {
       while(time < RevertTime) {
          Time.timeScale = original + 0.05f + ((1 - original) * Mathf.Clamp01(time / RevertTime));
          time += Time.unscaledDeltaTime;
-         yield return new WaitForSeconds(Time.unscaledDeltaTime);
+         yield return null;
       }
       Time.timeScale = 1;
       foreach(Animator animator in _animators) {
@@ -115,7 +115,7 @@ public class TutorialHandler : MonoBehaviour {
       while(Time.timeScale > 0) {
          Time.timeScale = Mathf.Lerp(0.0001f, 1f, 1 - (time / TimeToSlow));
          time += Time.unscaledDeltaTime;
-         yield return new WaitForSeconds(Time.unscaledDeltaTime);
+         yield return null;
       }
    }
 

@@ -70,7 +70,7 @@ public class LevelGenerator : MonoBehaviour
 
         while (iter < LevelHeight * 10)
         {
-            currentPath.Add(Mathf.Clamp(currentPath[currentPath.Count - 1] + Random.Range(-1, 2), -1, 2));
+            currentPath.Add(Mathf.Clamp(currentPath[currentPath.Count - 1] + Random.Range(-1, 2), -1, 1));
             Vector3 pos = Vector3.zero;
             pos.x = currentPath[currentPath.Count - 1] * 10;
             pos.y = (iter * -10 - Beat * 10);
@@ -81,7 +81,7 @@ public class LevelGenerator : MonoBehaviour
 
             if (_CoinBonus)
             {
-                percievedPath.Add(Mathf.Clamp(percievedPath[percievedPath.Count - 1] + Random.Range(-1, 2), -1, 2));
+                percievedPath.Add(Mathf.Clamp(percievedPath[percievedPath.Count - 1] + Random.Range(-1, 2), -1, 1));
                 if (percievedPath[percievedPath.Count - 1] != currentPath[currentPath.Count - 1])
                 {
                     Vector3 pos2 = Vector3.zero;

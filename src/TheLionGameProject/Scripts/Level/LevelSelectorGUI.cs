@@ -57,6 +57,7 @@ public class LevelSelectorGUI : MonoBehaviour
     {
         LevelRepresentationGUI button = Instantiate<LevelRepresentationGUI>(_LevelRepresentationPrefab);
         button.name = "Representation_" + Level.Name;
+        button.RepresentedLevel = Level.Name;
         button.transform.SetParent(_ClientArea, false);
         button.transform.Translate(Vector3.right * Offset);
 

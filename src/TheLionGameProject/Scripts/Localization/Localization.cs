@@ -94,8 +94,8 @@ public static class Localization
                 _Localizations.Add(i, locale.Localization[i]);
             }
 
-            locale = null;
             Resources.UnloadAsset(locale);
+            locale = null;
         }
 
         // Notify subscribers that the language has changed

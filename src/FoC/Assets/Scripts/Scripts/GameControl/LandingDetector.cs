@@ -114,8 +114,8 @@ public class LandingDetector : MonoBehaviour {
 	{
 		if( avatarBody != null )
 		{
-			var softLand = avatarBody.velocity.magnitude < 21;
-			var velocityMultiplier = Mathf.Clamp( 21 / avatarBody.velocity.magnitude, 0, 2 );
+			var softLand = avatarBody.velocity.magnitude < SoftLandingVelocity;
+			var velocityMultiplier = Mathf.Clamp( SoftLandingVelocity / avatarBody.velocity.magnitude, 0, 2 );
 			if(softLand)
 			{
 				var pointPopUp = _ScoreTracker.AddSpecialLandingPoints( Mathf.RoundToInt( _ScoreTracker.CurrentScore * velocityMultiplier ), Localization.GetLocalization(102), true );
