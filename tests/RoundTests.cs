@@ -350,6 +350,18 @@ public class RoundTests
     });
 
     [Fact]
+    public void FirstGameStartedWithAStrongPullStillReachesTheBellsAndLands() => Game.Run(() =>
+    {
+        Begin(true);
+        Pull(0f, 480f);
+        Game.Do("tilt 0.3", "wait 0.5", "tilt 0");
+        FallTo(Game.Find<LevelGenerator>().LevelHeight * -95f - 1f);
+        Game.Do("wait 0.8", "drag 540 600 540 1000");
+        FallTo(-1000f);
+        Assert.True(Game.Find<LandingDetector>().PlayerLanded);
+    });
+
+    [Fact]
     public void CannonballAllBellsPerfectAndASoftLandingUnlockTheirAchievements() => Game.Run(() =>
     {
         Begin(false, "RolledBonus", (int)Bonuswheel.Bonuses.STAR);

@@ -115,7 +115,7 @@ public class TutorialHandler : MonoBehaviour {
       while(Time.timeScale > 0) {
          Time.timeScale = Mathf.Lerp(0.0001f, 1f, 1 - (time / TimeToSlow));
          time += Time.unscaledDeltaTime;
-         yield return null;
+         yield return new WaitForSeconds(Time.unscaledDeltaTime);
       }
    }
 
