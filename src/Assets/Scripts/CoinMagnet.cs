@@ -52,7 +52,7 @@ public class CoinMagnet : MonoBehaviour {
 	}
 
 	public void InitializeMagnet () {
-		Bonuswheel.Bonuses bonus = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", 4);
+		Bonuswheel.Bonuses bonus = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", (int)Bonuswheel.Bonuses.NONE);
 
 		if (bonus == Bonuswheel.Bonuses.MAGNET)
 		{

@@ -52,7 +52,7 @@ public class ScoreTracker : MonoBehaviour {
             Debug.LogError("No Store");
         }
 
-        Bonuswheel.Bonuses wheel = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", 4);
+        Bonuswheel.Bonuses wheel = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", (int)Bonuswheel.Bonuses.NONE);
         if (wheel == Bonuswheel.Bonuses.STAR) {
             FindObjectOfType<ScoreTracker>().StarCombo += 1;
             Bonuswheel.ResetBonus();

@@ -26,7 +26,7 @@ public class LevelGenerator : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        _CoinBonus = CustomPlayerPrefs.GetInt("RolledBonus", 4) == 1;
+        _CoinBonus = CustomPlayerPrefs.GetInt("RolledBonus", (int)Bonuswheel.Bonuses.NONE) == (int)Bonuswheel.Bonuses.COINS;
         if (_CoinBonus)
         {
             Bonuswheel.ResetBonus();

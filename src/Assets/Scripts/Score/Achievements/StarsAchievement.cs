@@ -20,7 +20,7 @@ public class StarsAchievement : AchievementHandler
 			_ScoreTrackerRef = FindObjectOfType<ScoreTracker>();
 		}
 		_ScoreTrackerRef.OnStarcomboChanged += _ScoreTrackerRef_OnStarComboChanged;
-		Bonuswheel.Bonuses currentBonus = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", 4);
+		Bonuswheel.Bonuses currentBonus = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", (int)Bonuswheel.Bonuses.NONE);
 		if(currentBonus == Bonuswheel.Bonuses.STAR)
 		{
 			_StarGoal += 1;
