@@ -39,11 +39,11 @@ public class LevelNameHolder : MonoBehaviour
 
             GetComponent<UnityEngine.UI.Text>().color = IsOwned || _TravelSelector.HideOwned ? Color.white : new Color(0.7f, 0.7f, 0.7f, 0.7f);
 
-            base.transform.parent.gameObject.SetActive(true);
+            transform.parent.gameObject.SetActive(true);
         }
         else
         {
-            base.transform.parent.gameObject.SetActive(false);
+            transform.parent.gameObject.SetActive(false);
         }
 
     }

@@ -18,6 +18,6 @@ public class PackageNotification : MonoBehaviour
 
     public void StartPackageOpening()
     {
-        Instantiate<GameObject>(PackageOpenPrefab);
+        Instantiate(PackageOpenPrefab);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using Soomla.Store;
@@ -9,7 +8,7 @@ using UnityStandardAssets.ImageEffects;
 public class AnimalSelectorGUI : MonoBehaviour
 {
 	[SerializeField]
-	private AnimalSelectorGUI.AnimalSortingData SortBy;
+	private AnimalSortingData SortBy;
 
 	[SerializeField]
 	private bool _SubscribeToStoreEvents = true;
@@ -86,7 +85,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 		}
 	}
 
-	public event AnimalSelectorGUI.AnimalSelectionChangedEventHandler OnAnimalSelectionChanged;
+	public event AnimalSelectionChangedEventHandler OnAnimalSelectionChanged;
 
 	public int SelectedAnimalIndex
 	{
@@ -165,7 +164,6 @@ public class AnimalSelectorGUI : MonoBehaviour
 		{
 			this.ScrollToAnimal(lastAnimal);
 		}
-		yield break;
 	}
 
 	public void onSoomlaStoreInitialized()
@@ -191,7 +189,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 		}
 		if (CustomPlayerPrefs.GetBool("FirstStart", false))
 		{
-			Transform settingsButton = MiscUtils.GetChild(base.transform.root, "SettingsButton");
+			Transform settingsButton = MiscUtils.GetChild(transform.root, "SettingsButton");
 			if (settingsButton != null)
 			{
 				Button settingsButtonComponent = settingsButton.GetComponent<Button>();
@@ -200,7 +198,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 					settingsButtonComponent.interactable = false;
 				}
 			}
-			Transform bonusButton = MiscUtils.GetChild(base.transform.root, "BonusButton");
+			Transform bonusButton = MiscUtils.GetChild(transform.root, "BonusButton");
 			if (bonusButton != null)
 			{
 				Button bonusButtonComponent = bonusButton.GetComponent<Button>();
@@ -227,7 +225,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 		{
 			this._AnimalsRepresented = new List<PlayableAnimalList.Animal>();
 		}
-		this._Canvas = base.GetComponent<Canvas>();
+		this._Canvas = GetComponent<Canvas>();
 		this._Controller = FindObjectOfType<AvatarController>();
 		if (!SoomlaStore.Initialized && !this._AlreadySubscribed && this._SubscribeToStoreEvents)
 		{
@@ -245,7 +243,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 			this.InitAnimalRows(true, false);
 			this.onSoomlaStoreInitialized();
 		}
-		SettingsUI.Source = base.gameObject;
+		SettingsUI.Source = gameObject;
 		if (!this._AlreadySubscribed)
 		{
 			AnimalOwner.OnAnimalOwnershipChanged += this.owner_OnAnimalOwnershipChanged;
@@ -281,7 +279,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 			};
 			foreach (string service in services)
 			{
-				base.StartCoroutine(this.Webcall(service));
+				StartCoroutine(this.Webcall(service));
 			}
 		}
 	}
@@ -313,30 +311,22 @@ public class AnimalSelectorGUI : MonoBehaviour
 			foreach (string service in services)
 			{
 				Debug.LogError("Get service " + service);
-				yield return base.StartCoroutine(this.Webcall(service));
+				yield return StartCoroutine(this.Webcall(service));
 			}
 			yield return new WaitForEndOfFrame();
 			this.InitAnimalRows(true, false);
 			this.ScrollToAnimal(lastAnimal);
 			Debug.LogError("All done");
 		}
-		yield break;
 	}
 
 	public void onItemPurchased(PurchasableVirtualItem pvi, string payload)
 	{
 		PurchaseCanvas.DisplayCanvas();
-		if (this != null && base.enabled)
+		if (this != null && enabled)
 		{
 			PlayableAnimalList.Animal lastAnimal = this.SelectedAnimal;
-			Debug.LogError(string.Concat(new string[]
-			{
-				"onItemPurchased event on : ",
-				base.gameObject.name,
-				" [item: ",
-				pvi.Name,
-				"]"
-			}));
+			Debug.LogError("onItemPurchased event on : " + gameObject.name + " [item: " + pvi.Name + "]");
 			this.InitAnimalRows(true, false);
 			this.ScrollToAnimal(lastAnimal);
 		}
@@ -348,14 +338,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 		if (this != null)
 		{
 			PlayableAnimalList.Animal lastAnimal = this.SelectedAnimal;
-			Debug.LogError(string.Concat(new string[]
-			{
-				"OnMarketPurchase event on : ",
-				base.gameObject.name,
-				" [item: ",
-				pvi.Name,
-				"]"
-			}));
+			Debug.LogError("OnMarketPurchase event on : " + gameObject.name + " [item: " + pvi.Name + "]");
 			this.InitAnimalRows(true, false);
 			this.ScrollToAnimal(lastAnimal);
 		}
@@ -402,7 +385,6 @@ public class AnimalSelectorGUI : MonoBehaviour
 		{
 			Debug.LogWarning("Result: " + www.text);
 		}
-		yield break;
 	}
 
 	private void Update()
@@ -421,14 +403,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 			if (StoreInventory.GetItemBalance(animal.SoomlaID) > 0)
 			{
 				StoreInventory.TakeItem(animal.SoomlaID, 1);
-				Debug.LogWarning(string.Concat(new string[]
-				{
-					"Removed animal: ",
-					animal.Name,
-					"(",
-					animal.SoomlaID,
-					")"
-				}));
+				Debug.LogWarning("Removed animal: " + animal.Name + "(" + animal.SoomlaID + ")");
 			}
 		}
 		StoreInventory.GiveItem(playableAnimalList.GetAnimalByName("fox").SoomlaID, 1);
@@ -441,7 +416,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 
 	private void OnLevelWasLoaded(int level)
 	{
-		base.GetComponent<Canvas>().enabled = true;
+		GetComponent<Canvas>().enabled = true;
 		this.Start();
 	}
 
@@ -450,7 +425,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 		if (this.RefreshOnEnable)
 		{
 			this.RefreshOnEnable = false;
-			base.StartCoroutine(this.LateInit());
+			StartCoroutine(this.LateInit());
 		}
 	}
 
@@ -467,7 +442,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 
 	public void DisplaySelector()
 	{
-		base.GetComponent<Canvas>().enabled = true;
+		GetComponent<Canvas>().enabled = true;
 		this.InitAnimalRows(true, false);
 		GameObject.FindWithTag("ScoreUI").GetComponent<Canvas>().enabled = false;
 		BlurOptimized blurOptimized = FindObjectOfType<BlurOptimized>();
@@ -630,7 +605,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 		{
 			if (this._AnimalHolder == null)
 			{
-				ScrollRect scrollRect = base.GetComponentInChildren<ScrollRect>();
+				ScrollRect scrollRect = GetComponentInChildren<ScrollRect>();
 				if (scrollRect != null)
 				{
 					this._AnimalHolder = scrollRect.GetComponent<RectTransform>();
@@ -642,7 +617,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 				{
 					for (int i = 0; i < this._AnimalHolder.childCount; i++)
 					{
-						UnityEngine.Object.Destroy(this._AnimalHolder.GetChild(i).gameObject);
+						Destroy(this._AnimalHolder.GetChild(i).gameObject);
 					}
 					this._AnimalHolder.DetachChildren();
 					this._AnimalsRepresented.Clear();
@@ -663,7 +638,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 			int index = 0;
 			foreach (PlayableAnimalList.Animal animal in sortedAnimals)
 			{
-				this.CreateButtonForIndex(animal, index, (float)(index * Screen.width / 3));
+				this.CreateButtonForIndex(animal, index, index * Screen.width / 3);
 				this._AnimalsRepresented.Add(animal);
 				index++;
 			}
@@ -671,11 +646,11 @@ public class AnimalSelectorGUI : MonoBehaviour
 			{
 				foreach (GameObject prefab in this._FutureRepresentations)
 				{
-					GameObject futureRepresentation = UnityEngine.Object.Instantiate<GameObject>(prefab);
+					GameObject futureRepresentation = Instantiate(prefab);
 					futureRepresentation.name = "Representation_future";
 					futureRepresentation.transform.SetParent(this._AnimalHolder, false);
-					futureRepresentation.transform.Translate(Vector3.right * (float)index * (float)Screen.width / 3f);
-					this._InstantiatedButtons[futureRepresentation] = (float)(index * Screen.width / 3);
+					futureRepresentation.transform.Translate(Vector3.right * index * Screen.width / 3f);
+					this._InstantiatedButtons[futureRepresentation] = index * Screen.width / 3;
 					index++;
 				}
 			}
@@ -714,7 +689,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 
 	private GameObject CreateButtonForIndex(PlayableAnimalList.Animal Animal, int Index, float Offset)
 	{
-		GameObject representation = UnityEngine.Object.Instantiate<GameObject>(this._AnimalRepresentationPrefab);
+		GameObject representation = Instantiate(this._AnimalRepresentationPrefab);
 		representation.name = "Representation_" + Animal.Name;
 		AnimalRepresentationGUI representationGUI = representation.GetComponent<AnimalRepresentationGUI>();
 		representation.transform.SetParent(this._AnimalHolder, false);
@@ -747,7 +722,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 						AvatarController avatarController = FindObjectOfType<AvatarController>();
 						if (this._TouchObject == avatarController.gameObject && !avatarController.Jumped)
 						{
-							base.GetComponent<Canvas>().enabled = true;
+							GetComponent<Canvas>().enabled = true;
 							this.InitAnimalRows(true, false);
 						}
 					}
@@ -782,7 +757,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 	{
 		animalIndex = Mathf.Clamp(animalIndex, 0, Mathf.Max(0, this._AnimalHolder.childCount - 1));
 		this.SelectedAnimalIndex = animalIndex;
-		this._ScrollRectHelper.position = new Vector3((float)(-animalIndex * (Screen.width / 3) + Screen.width / 2), (float)(Screen.height / 2), 0f);
+		this._ScrollRectHelper.position = new Vector3(-animalIndex * (Screen.width / 3) + Screen.width / 2, Screen.height / 2, 0f);
 		this.OnScrollRectMoved(Vector2.zero);
 		if (this.OnAnimalSelectionChanged != null)
 		{
@@ -794,12 +769,12 @@ public class AnimalSelectorGUI : MonoBehaviour
 	{
 		if (this._AnimalHolder.childCount == 0)
 		{
-			SelectedAnimalName selectedAnimalName = base.GetComponentInChildren<SelectedAnimalName>();
+			SelectedAnimalName selectedAnimalName = GetComponentInChildren<SelectedAnimalName>();
 			if (selectedAnimalName != null)
 			{
 				selectedAnimalName.gameObject.SetActive(false);
 			}
-			AnimalIAPHandler animalIAPHandler = base.GetComponentInChildren<AnimalIAPHandler>();
+			AnimalIAPHandler animalIAPHandler = GetComponentInChildren<AnimalIAPHandler>();
 			if (animalIAPHandler != null)
 			{
 				animalIAPHandler.gameObject.SetActive(false);
@@ -813,7 +788,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 			}
 			float velocityX = this._AnimalHolder.GetComponent<ScrollRect>().velocity.x;
 			Vector3 position = this._ScrollRectHelper.position;
-			position.x = Mathf.Clamp(position.x, (float)(-(Screen.width / 3) * (this._AnimalHolder.childCount - 1) + Screen.width / 2), (float)(Screen.width / 2));
+			position.x = Mathf.Clamp(position.x, -(Screen.width / 3) * (this._AnimalHolder.childCount - 1) + Screen.width / 2, Screen.width / 2);
 			this._ScrollRectHelper.position = position;
 			this._LastHelperPos = this._ScrollRectHelper.position;
 			float previousDistance = float.MinValue;
@@ -830,7 +805,7 @@ public class AnimalSelectorGUI : MonoBehaviour
 					{
 						Transform previousChild = this._AnimalHolder.GetChild(i - 1);
 						previousChild.localScale = Vector3.one * 0.6f;
-						scale = Mathf.Lerp(1.2f, 0.6f, Mathf.Abs(child.localPosition.x / (float)(Screen.width / 2)));
+						scale = Mathf.Lerp(1.2f, 0.6f, Mathf.Abs(child.localPosition.x / (Screen.width / 2)));
 						closestIndex = i;
 					}
 					else
@@ -843,13 +818,13 @@ public class AnimalSelectorGUI : MonoBehaviour
 				child.GetComponent<CanvasGroup>().alpha = scale;
 			}
 			this.SelectedAnimalIndex = closestIndex;
-			this._AnimalHolder.GetChild(this.SelectedAnimalIndex).transform.position = new Vector3((float)(Screen.width / 2), this._AnimalHolder.GetChild(this.SelectedAnimalIndex).transform.position.y);
+			this._AnimalHolder.GetChild(this.SelectedAnimalIndex).transform.position = new Vector3(Screen.width / 2, this._AnimalHolder.GetChild(this.SelectedAnimalIndex).transform.position.y);
 		}
 	}
 
 	public void OnCloseButtonPressed()
 	{
-		base.GetComponent<Canvas>().enabled = false;
+		GetComponent<Canvas>().enabled = false;
 		Button[] buttons = this._AnimalHolder.GetComponentsInChildren<Button>();
 		foreach (Button button in buttons)
 		{

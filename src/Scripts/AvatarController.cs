@@ -202,7 +202,7 @@ public class AvatarController : MonoBehaviour
                 }
                 if (Cur.SpecialAccessory != null)
                 {
-                    var specialAccessoryGameObject = Instantiate(Cur.SpecialAccessory) as GameObject;
+                    var specialAccessoryGameObject = Instantiate(Cur.SpecialAccessory);
                     specialAccessoryGameObject.transform.SetParent(_AccessoryHolder, false);
                 }
             }
@@ -250,7 +250,7 @@ public class AvatarController : MonoBehaviour
         if (!ParachuteDeployed)
         {
             Vector3 parachutePosition = transform.position + new Vector3(0f, 15f, 0f);
-            GameObject Parachute = Instantiate(ParachutePrefab, parachutePosition, Quaternion.identity) as GameObject;
+            GameObject Parachute = Instantiate(ParachutePrefab, parachutePosition, Quaternion.identity);
             Rigidbody2D AvatarBody = gameObject.GetComponent<Rigidbody2D>();
             Parachute.GetComponent<DistanceJoint2D>().connectedBody = AvatarBody;
             AvatarBody.gravityScale = 10f;

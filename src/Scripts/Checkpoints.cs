@@ -142,7 +142,7 @@ public class Checkpoints : MonoBehaviour
                 Debug.LogError("fan error");
             }
 
-            GameObject coinref = Instantiate(BonusMoneyPrefab, bonusPosition, Quaternion.identity) as GameObject;
+            GameObject coinref = Instantiate(BonusMoneyPrefab, bonusPosition, Quaternion.identity);
 
             Vector3 aim = Player.transform.position - bonusPosition;
             Vector3 vel = new Vector3(Player.GetComponent<Rigidbody2D>().velocity.x, Player.GetComponent<Rigidbody2D>().velocity.y, 0f);

@@ -34,7 +34,7 @@ public class CoinSpawner : MonoBehaviour {
 			v.x = positions[positions.Count - 1] * 10;
 			v.y = transform.position.y - heightToSpawn;
 
-			GameObject obj = (GameObject)Instantiate (CoinPrefab, v, Quaternion.identity);
+			GameObject obj = Instantiate (CoinPrefab, v, Quaternion.identity);
 			obj.GetComponent<Coin> ().CoinIndex = i++;
 			obj.GetComponent<Animator> ().runtimeAnimatorController = CoinAnimController;
 			Optimizer.subjects.Add (obj);

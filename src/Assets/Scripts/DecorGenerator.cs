@@ -50,7 +50,7 @@ public class DecorGenerator : MonoBehaviour {
 
 	void GenerateDecoration () {
 
-		GameObject cliff = Instantiate (StartCliffPrefab) as GameObject;
+		GameObject cliff = Instantiate (StartCliffPrefab);
 		cliff.transform.SetParent (DecorHolder);
 		cliff.transform.position = StartPointPosition;
 		if (Decors.Length > 0)
@@ -70,7 +70,7 @@ public class DecorGenerator : MonoBehaviour {
 		{
 			for (int i = 0; i < DecorHeight; i++) {
 				GameObject objOrigin = Backgrounds[Random.Range(0, Backgrounds.Length)];
-				GameObject bg = (GameObject)Instantiate (objOrigin, 
+				GameObject bg = Instantiate (objOrigin, 
 				                                         new Vector3 (0, i * BackgroundHeight + BackgroundOffset, 200), Quaternion.identity);
 				bg.transform.localScale = new Vector3 (12, 12, 1f);
 				bg.transform.SetParent (DecorHolder, true);

@@ -169,10 +169,10 @@ public class ScoreTracker : MonoBehaviour {
 
 
             if (Points >= 0) {
-                point = Instantiate(BonusPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity) as GameObject;
+                point = Instantiate(BonusPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity);
             }
             else if (Points < 0) {
-                point = Instantiate(PenaltyPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity) as GameObject;
+                point = Instantiate(PenaltyPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity);
             }
 
             if (point != gameObject) {
@@ -195,10 +195,10 @@ public class ScoreTracker : MonoBehaviour {
 
 
             if (Points >= 0) {
-                point = Instantiate(LandingBonusPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity) as GameObject;
+                point = Instantiate(LandingBonusPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity);
             }
             else if (Points < 0) {
-                point = Instantiate(LandingPenaltyPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity) as GameObject;
+                point = Instantiate(LandingPenaltyPointPrefab, center ? Camera.main.transform.position + new Vector3(0, 0, 10) : _AvatarRef.transform.position, Quaternion.identity);
             }
 
             if (point != gameObject) {

@@ -86,7 +86,7 @@ public class ScrollSelector : MonoBehaviour
 	}
 	protected GameObject CreateItemRepresentation(GameObject prefabRef, int index = -1)
 	{
-		GameObject AnimalObject = (GameObject)Instantiate(prefabRef);
+		GameObject AnimalObject = Instantiate(prefabRef);
 
 		float offset = index * Screen.width / _Spacing;
 

@@ -39,21 +39,21 @@ public class LevelGenerator : MonoBehaviour
         //Generate rythms
         int rythmLength = Random.Range(8, 32);
         int rythmOsicilator = Random.Range(rythmLength / 4, rythmLength / 2 + 1);
-        _Rythm = EuclideanRhytm.Bjorklund(rythmLength, rythmOsicilator, "X", "O").ToString();
+        _Rythm = EuclideanRhytm.Bjorklund(rythmLength, rythmOsicilator, "X", "O");
 
         //Generate checkpoints
-        float iter = 1.0f * Beat * 2;
+        float iter = Beat * 2;
         int coinRythmIndex = 0;
         while (iter < LevelHeight * 10)
         {
             if (_Rythm[coinRythmIndex++ % _Rythm.Length] == 'X')
             {
-                GameObject obj = Instantiate(CheckpointBellPrefab, new Vector3(0, -iter * 10, 0), Quaternion.identity) as GameObject;
+                GameObject obj = Instantiate(CheckpointBellPrefab, new Vector3(0, -iter * 10, 0), Quaternion.identity);
                 obj.transform.SetParent(CheckpointHolder);
             }
             else
             {
-                GameObject obj = Instantiate(CheckpointBeatPrefab, new Vector3(0, -iter * 10, 0), Quaternion.identity) as GameObject;
+                GameObject obj = Instantiate(CheckpointBeatPrefab, new Vector3(0, -iter * 10, 0), Quaternion.identity);
                 obj.transform.SetParent(CheckpointHolder);
             }
 
@@ -61,7 +61,7 @@ public class LevelGenerator : MonoBehaviour
         }
 
         // Generate safe blocks for track
-        iter = 1.0f * Beat;
+        iter = Beat;
         // The path list generated based on the state of the generator, -1,0,1 means left,middle,right
         List<int> currentPath = new List<int>(), percievedPath = new List<int>();
         currentPath.Add(Random.Range(-1, 2));
@@ -74,7 +74,7 @@ public class LevelGenerator : MonoBehaviour
             Vector3 pos = Vector3.zero;
             pos.x = currentPath[currentPath.Count - 1] * 10;
             pos.y = (iter * -10 - Beat * 10);
-            GameObject obj = Instantiate(SafePrefab, pos, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(SafePrefab, pos, Quaternion.identity);
             obj.transform.SetParent(CoinHolder);
             obj.GetComponent<Coin>().CoinIndex = safeIndex++;
             Optimizer.subjects.Add(obj);
@@ -87,7 +87,7 @@ public class LevelGenerator : MonoBehaviour
                     Vector3 pos2 = Vector3.zero;
                     pos2.x = percievedPath[percievedPath.Count - 1] * 10;
                     pos2.y = (iter * -10 - Beat * 10);
-                    GameObject obj2 = Instantiate(SafePrefab, pos2, Quaternion.identity) as GameObject;
+                    GameObject obj2 = Instantiate(SafePrefab, pos2, Quaternion.identity);
                     obj2.transform.SetParent(CoinHolder);
                     obj2.GetComponent<Coin>().CoinIndex = safeIndex++;
                     Optimizer.subjects.Add(obj2);
@@ -101,7 +101,7 @@ public class LevelGenerator : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             int starPos = Random.Range(-2, 3);
-            GameObject star = Instantiate(StarPrefab, new Vector3(starPos * 10, i * 100 + 32, 0), Quaternion.identity) as GameObject;
+            GameObject star = Instantiate(StarPrefab, new Vector3(starPos * 10, i * 100 + 32, 0), Quaternion.identity);
             star.GetComponent<CoinSpawner>().Optimizer = Optimizer;
             star.GetComponent<CoinSpawner>().PathPosition = starPos;
         }
@@ -126,7 +126,7 @@ public class LevelGenerator : MonoBehaviour
             {
                 GameObject prefab = BasicBlock[Random.Range(0, BasicBlock.Count)];
 
-                GameObject basicBlock = Instantiate(prefab, new Vector3(pos * 10, iter * -10, 0), Quaternion.identity) as GameObject;
+                GameObject basicBlock = Instantiate(prefab, new Vector3(pos * 10, iter * -10, 0), Quaternion.identity);
                 basicBlock.transform.SetParent(ObstacleHolder);
             }
 
@@ -134,7 +134,7 @@ public class LevelGenerator : MonoBehaviour
 		}
 
         // Generate landing platform to land on
-        GameObject platform = Instantiate(LandingPlatform, new Vector3(0, LevelHeight * -100.5f - 6, 50), Quaternion.identity) as GameObject;
+        GameObject platform = Instantiate(LandingPlatform, new Vector3(0, LevelHeight * -100.5f - 6, 50), Quaternion.identity);
         platform.GetComponent<LandingDetector>().PostGameCanvasRef = PostGameCanvasRef;
 
         // trigger the LevelGenerated callback after a short delay

@@ -55,7 +55,7 @@ public class LevelSelectorGUI : MonoBehaviour
 
     private GameObject CreateButtonForIndex(PlayableLevelList.Level Level, int Index, float Offset)
     {
-        LevelRepresentationGUI button = Instantiate<LevelRepresentationGUI>(_LevelRepresentationPrefab);
+        LevelRepresentationGUI button = Instantiate(_LevelRepresentationPrefab);
         button.name = "Representation_" + Level.Name;
         button.RepresentedLevel = Level.Name;
         button.transform.SetParent(_ClientArea, false);

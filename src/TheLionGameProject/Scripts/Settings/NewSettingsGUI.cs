@@ -13,12 +13,12 @@ public class NewSettingsGUI : MonoBehaviour {
 
         float radius = _Circle.rect.width * 0.4f;
 
-        Button template = base.GetComponentInChildren<Button>();
+        Button template = GetComponentInChildren<Button>();
 
         for (int i = 2; i < 90; i += 20)
         {
             Button button = Instantiate(template);
-            button.transform.SetParent(base.transform, false);
+            button.transform.SetParent(transform, false);
             button.transform.position = new Vector3(Screen.width - Mathf.Cos(Mathf.Deg2Rad * i) * radius, Mathf.Sin(Mathf.Deg2Rad * i) * radius);
         }
 	}
