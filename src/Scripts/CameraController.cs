@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = System.Object;
 
 public class CameraController : MonoBehaviour
 {

@@ -177,7 +177,7 @@ public class ScoreTracker : MonoBehaviour {
 
             if (point != gameObject) {
                 point.GetComponent<BonusPoint>().SetText(Points, reason);
-                point.transform.localScale = Vector3.one * Mathf.Clamp(0.2f * (Mathf.RoundToInt(Mathf.Abs(Mathf.Log10(Mathf.Abs(Points)))) - 1), 0.15f, 0.25f); ;
+                point.transform.localScale = Vector3.one * Mathf.Clamp(0.2f * (Mathf.RoundToInt(Mathf.Abs(Mathf.Log10(Mathf.Abs(Points)))) - 1), 0.15f, 0.25f);
             }
 
             return point;

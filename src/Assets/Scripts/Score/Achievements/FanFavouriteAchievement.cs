@@ -47,4 +47,4 @@ public class FanFavouriteAchievement : AchievementHandler
 		if (landing != null)
 			landing.OnLanding -= FanFavouriteAchievement_OnLanding;
 	}
-};
+}
