@@ -52,8 +52,8 @@ public class ScoreTracker : MonoBehaviour {
             Debug.LogError("No Store");
         }
 
-        Bonuswheel.Bonuses wheel = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", (int)Bonuswheel.Bonuses.NONE);
-        if (wheel == Bonuswheel.Bonuses.STAR) {
+        Bonuswheel.Bonuses bonus = (Bonuswheel.Bonuses)CustomPlayerPrefs.GetInt("RolledBonus", (int)Bonuswheel.Bonuses.NONE);
+        if (bonus == Bonuswheel.Bonuses.STAR) {
             FindObjectOfType<ScoreTracker>().StarCombo += 1;
             Bonuswheel.ResetBonus();
         }

@@ -38,8 +38,8 @@ public class SettingsUI : MonoBehaviour {
         AudioListener.volume = state;
         SoundButtonImage.sprite = (state > 0) ? AudioOn : AudioOff;
 
-        bool t = CustomPlayerPrefs.GetInt("Experience", 0) == 0;
-        ToggleButtonImage.sprite = (t) ? TutorialOn : TutorialOff;
+        bool tutorialOn = CustomPlayerPrefs.GetInt("Experience", 0) == 0;
+        ToggleButtonImage.sprite = (tutorialOn) ? TutorialOn : TutorialOff;
         
         FindObjectOfType<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = true;
 
@@ -95,9 +95,9 @@ public class SettingsUI : MonoBehaviour {
     }
 
     public void ToggleTutorial(GameObject source) {
-        int t = CustomPlayerPrefs.GetInt("Experience", 0);
+        int experience = CustomPlayerPrefs.GetInt("Experience", 0);
 
-        if (t == 0) {
+        if (experience == 0) {
             ToggleButtonImage.sprite = TutorialOff;
             CustomPlayerPrefs.SetEntry("Experience", 1);
         }

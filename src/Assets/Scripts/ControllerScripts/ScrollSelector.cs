@@ -86,16 +86,16 @@ public class ScrollSelector : MonoBehaviour
 	}
 	protected GameObject CreateItemRepresentation(GameObject prefabRef, int index = -1)
 	{
-		GameObject AnimalObject = Instantiate(prefabRef);
+		GameObject ProductObject = Instantiate(prefabRef);
 
 		float offset = index * Screen.width / _Spacing;
 
-		AnimalObject.transform.SetParent(_ProductHolder, false); // keep the local orientation and scaling instead of the world space ones
-		AnimalObject.transform.Translate(Vector3.right * offset);
+		ProductObject.transform.SetParent(_ProductHolder, false); // keep the local orientation and scaling instead of the world space ones
+		ProductObject.transform.Translate(Vector3.right * offset);
 
-		_InstantiatedOffsets[AnimalObject] = offset;
+		_InstantiatedOffsets[ProductObject] = offset;
 
-		return AnimalObject;
+		return ProductObject;
 	}
 
 	public void OnScrollRectMoved(Vector2 Value)

@@ -133,8 +133,8 @@ public class AnimalRepresentationGUI : MonoBehaviour {
             return;
         }
 
-        CoinOwner COI = CoinOwnerInstance;
-        if (COI != null && AnimalOwner.Instance != null)
+        CoinOwner coinOwner = CoinOwnerInstance;
+        if (coinOwner != null && AnimalOwner.Instance != null)
         {
             bool isAnimalOwned = AnimalOwner.IsAnimalOwned(_RepresentedAnimal.Name);
             bool hideOwnedAndSpecial = false;

@@ -5,14 +5,14 @@ public class SelectedAnimalShowcase : MonoBehaviour
 {
 	private AnimalSelectorGUI _AnimalSelectorRef;
 
-	private Image _NameTextRef;
+	private Image _AnimalImageRef;
 
 	void Start()
 	{
 		_AnimalSelectorRef = FindObjectOfType<AnimalSelectorGUI>();
 		_AnimalSelectorRef.OnAnimalSelectionChanged += new AnimalSelectorGUI.AnimalSelectionChangedEventHandler(_AnimalSelectorRef_OnAnimalSelectionChanged);
 
-		_NameTextRef = GetComponent<Image>();
+		_AnimalImageRef = GetComponent<Image>();
 	}
 
 	void OnDestroy()
@@ -24,7 +24,7 @@ public class SelectedAnimalShowcase : MonoBehaviour
 	{
 		if (!string.IsNullOrEmpty(animalSlectorGUIRef.LastAvailableAnimal.Name))
 		{
-			_NameTextRef.sprite = animalSlectorGUIRef.LastAvailableAnimal.Image;
+			_AnimalImageRef.sprite = animalSlectorGUIRef.LastAvailableAnimal.Image;
 		}
 	}
 }

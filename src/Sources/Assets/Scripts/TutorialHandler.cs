@@ -76,8 +76,8 @@ public class TutorialHandler : MonoBehaviour {
       AvatarRef.OnJump -= OnAvatarJump;
       AvatarRef.OnParachuteDeployed -= ParachuteDeployed;
       if(LevelGeneratorRef != null) {
-         Checkpoints[] checkpointsTag = LevelGeneratorRef.GetComponentsInChildren<Checkpoints>();
-         foreach(Checkpoints checkpoint in checkpointsTag) {
+         Checkpoints[] checkpoints = LevelGeneratorRef.GetComponentsInChildren<Checkpoints>();
+         foreach(Checkpoints checkpoint in checkpoints) {
             checkpoint.OnMissed -= Missed;
             checkpoint.OnChecked -= Checked;
             checkpoint.OnEntered -= Entered;
@@ -93,12 +93,12 @@ public class TutorialHandler : MonoBehaviour {
       StartCoroutine("SlowTime", 1);
    }
 
-   IEnumerator RevertTime(float RevertTime) {
+   IEnumerator RevertTime(float TimeToRevert) {
       StopCoroutine("SlowTime");
       float original = Time.timeScale;
       float time = 0;
-      while(time < RevertTime) {
-         Time.timeScale = original + 0.05f + ((1 - original) * Mathf.Clamp01(time / RevertTime));
+      while(time < TimeToRevert) {
+         Time.timeScale = original + 0.05f + ((1 - original) * Mathf.Clamp01(time / TimeToRevert));
          time += Time.unscaledDeltaTime;
          yield return null;
       }

@@ -38,15 +38,15 @@ public class LevelGenerator : MonoBehaviour
         SetHeightIndicatorColor();
         //Generate rythms
         int rythmLength = Random.Range(8, 32);
-        int rythmOsicilator = Random.Range(rythmLength / 4, rythmLength / 2 + 1);
-        _Rythm = EuclideanRhytm.Bjorklund(rythmLength, rythmOsicilator, "X", "O");
+        int rythmHits = Random.Range(rythmLength / 4, rythmLength / 2 + 1);
+        _Rythm = EuclideanRhytm.Bjorklund(rythmLength, rythmHits, "X", "O");
 
         //Generate checkpoints
         float iter = Beat * 2;
-        int coinRythmIndex = 0;
+        int rythmIndex = 0;
         while (iter < LevelHeight * 10)
         {
-            if (_Rythm[coinRythmIndex++ % _Rythm.Length] == 'X')
+            if (_Rythm[rythmIndex++ % _Rythm.Length] == 'X')
             {
                 GameObject obj = Instantiate(CheckpointBellPrefab, new Vector3(0, -iter * 10, 0), Quaternion.identity);
                 obj.transform.SetParent(CheckpointHolder);

@@ -127,25 +127,25 @@ public static class Localization
         string localization = GetLocalization(Index);
         if (localization == string.Empty) return localization;
 
-        foreach (LocalizationVariablePair var in Variables)
+        foreach (LocalizationVariablePair pair in Variables)
         {
-            if (localization.Contains("<" + var.Variable + ">"))
+            if (localization.Contains("<" + pair.Variable + ">"))
             {
-                if (var.LocalizedReplacement)
+                if (pair.LocalizedReplacement)
                 {
                     int key;
-                    if (int.TryParse(var.Replacement, out key))
+                    if (int.TryParse(pair.Replacement, out key))
                     {
-                        localization = localization.Replace("<" + var.Variable + ">", GetLocalization(key));
+                        localization = localization.Replace("<" + pair.Variable + ">", GetLocalization(key));
                     }
                     else
                     {
-                        localization = localization.Replace("<" + var.Variable + ">", "[ERROR: Invalid localization ID: " + var.Replacement + "]");
+                        localization = localization.Replace("<" + pair.Variable + ">", "[ERROR: Invalid localization ID: " + pair.Replacement + "]");
                     }
                 }
                 else
                 {
-                    localization = localization.Replace("<" + var.Variable + ">", var.Replacement);
+                    localization = localization.Replace("<" + pair.Variable + ">", pair.Replacement);
                 }
             }
         }

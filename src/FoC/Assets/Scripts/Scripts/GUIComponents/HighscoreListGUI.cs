@@ -154,8 +154,8 @@ public class HighscoreListGUI : MonoBehaviour {
 			{
 				rowTrans.GetComponent<Image>().color = _HighlightedRowColor;
 				
-				var width = Mathf.Clamp01(i/(float)Mathf.Max(1, _LeaderboardHolder.childCount-1));
-				_LeaderboardHolder.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1-width;
+				var rowPosition = Mathf.Clamp01(i/(float)Mathf.Max(1, _LeaderboardHolder.childCount-1));
+				_LeaderboardHolder.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1-rowPosition;
 				retBool = true;
 			}
 			else
@@ -300,8 +300,8 @@ public class HighscoreListGUI : MonoBehaviour {
 
 			_SubmitButton.interactable = Value.Length > 0 && GetScore() > 0;
 			
-			var rowTrans = inputField.GetComponent<RectTransform>();
-			if(rowTrans != null)
+			var inputTrans = inputField.GetComponent<RectTransform>();
+			if(inputTrans != null)
 			{
 				var emptyMatch = true;
 				// Check if any of the player names start with inputfield value
@@ -319,10 +319,10 @@ public class HighscoreListGUI : MonoBehaviour {
 					}
 				}
 				
-				// Is displayed is display or not
-				var displayAutoComplete = emptyMatch || Value == _AutoCompleteSuggestion.text || string.IsNullOrEmpty(_AutoCompleteSuggestion.text);
+				// Is the autocomplete hidden or not
+				var hideAutoComplete = emptyMatch || Value == _AutoCompleteSuggestion.text || string.IsNullOrEmpty(_AutoCompleteSuggestion.text);
 				
-				_AutoCompleteButton.SetActive(!displayAutoComplete);
+				_AutoCompleteButton.SetActive(!hideAutoComplete);
 				if(emptyMatch)
 					_AutoCompleteSuggestion.text = string.Empty;
 			}
@@ -380,8 +380,8 @@ public class HighscoreListGUI : MonoBehaviour {
 		var inputField = GetComponentInChildren<InputField>();
 		if(inputField != null)
 		{
-			var rowTrans = inputField.GetComponent<RectTransform>();
-			if(rowTrans != null)
+			var inputTrans = inputField.GetComponent<RectTransform>();
+			if(inputTrans != null)
 			{
 				inputField.text = _AutoCompleteSuggestion.text;
 				CustomPlayerPrefs.SetEntry("LastName", _LastName = inputField.text );
