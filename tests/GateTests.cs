@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 and 2: the copy protection and the beta password, which the stand-in services always refuse.
+// The copy protection and the beta password, which the stand-in services always refuse.
 public class GateTests
 {
     [Fact]

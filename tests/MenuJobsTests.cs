@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4-12 of the Menu scene, one test each, typed into the example host.
+// What the Menu scene does, one test each, typed into the example host.
 public class MenuJobsTests
 {
     [Fact]

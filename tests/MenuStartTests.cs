@@ -7,7 +7,7 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3 and 13-16: the first start, settings, the social unlock, the exit prompt and the labels.
+// The first start, settings, the social unlock, the exit prompt and the labels.
 public class MenuStartTests
 {
     [Fact]

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 28-33: the highscore list, usage tracking, Google Play and cloud save, analytics, Facebook and ads, debug tools, UI effects.
+// The highscore list, usage tracking, Google Play and cloud save, analytics, Facebook and ads, debug tools, UI effects.
 public class OnlineTests
 {
     [Fact]

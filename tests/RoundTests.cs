@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Accuracy = AccuracyHandler.AccuracyLevels;
 
-// Jobs 17-27: a round in the Play scene, played with touches, tilt and frames; positions are read from the scene.
+// A round in the Play scene, played with touches, tilt and frames; positions are read from the scene.
 public class RoundTests
 {
     [Fact]

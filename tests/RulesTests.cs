@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The rules the jobs rest on: rhythms.
+// The rules the levels rest on: rhythms.
 public class RulesTests
 {
     // 13/3 is one of the level generator's own draws, 8/5 has more hits than rests.
